@@ -1,0 +1,29 @@
+using System;
+using System.Collections.Concurrent;
+using System.Text.Json;
+using System.Text.Json.Serialization;
+
+namespace Norrador.Core.Analyzers.Infrastructure
+{
+    /// <summary>
+    /// Reads a string-keyed dictionary and rebuilds it with ordinal case-insensitive key matching.
+    /// </summary>
+    public class CaseInsensitiveConcurrentDictionaryConverter<TValue> : JsonConverter<ConcurrentDictionary<string, TValue>>
+    {
+        public override ConcurrentDictionary<string, TValue> Read(ref Utf8JsonReader reader, Type typeToConvert, JsonSerializerOptions options)
+        {
+            var csMatchDictValues = JsonSerializer.Deserialize(ref reader, typeToConvert,options) as ConcurrentDictionary<string, TValue>;
+            if (csMatchDictValues is null)
+                csMatchDictValues = new ConcurrentDictionary<string, TValue>();
+            // Keys differing only by case collide in the new comparer and make the constructor
+            // throw.
+            return new ConcurrentDictionary<string, TValue>(csMatchDictValues, StringComparer.OrdinalIgnoreCase);
+        }
+
+        public override void Write(Utf8JsonWriter writer, ConcurrentDictionary<string, TValue> value, JsonSerializerOptions options)
+        {
+            // Serializes by runtime type so this converter is not called again for the value.
+            JsonSerializer.Serialize(writer, value, value.GetType(), options);
+        }
+    }
+}

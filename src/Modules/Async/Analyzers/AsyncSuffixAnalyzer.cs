@@ -1,0 +1,43 @@
+using System.Collections.Generic;
+using Microsoft.CodeAnalysis;
+using Microsoft.CodeAnalysis.CSharp;
+using Microsoft.CodeAnalysis.Diagnostics;
+using Norrador.Core.Analyzers.Abstractions.Analyzers;
+using Norrador.Core.Analyzers.Modules.Async.Parsers;
+
+namespace Norrador.Core.Analyzers.Modules.Async.Analyzers {
+    /// <summary>
+    ///     A DiagnosticAnalyzer for C#.
+    /// </summary>
+    [DiagnosticAnalyzer(LanguageNames.CSharp)]
+    public class AsyncSuffixAnalyzer : AbstractSyntaxNodeDiagnosticAnalyzer<AsyncMethodsParser, AsyncSuffixAnalyzerOptions> {
+        /// <summary>
+        /// Test projects are skipped, so test methods may be async without the suffix.
+        /// </summary>
+        protected override AnalyzingProjectsKinds ProjectsKinds => AnalyzingProjectsKinds.OnlyNoTestsProjects;
+    }
+
+    /// <summary>
+    /// Settings for the check on async methods whose names lack the Async suffix.
+    /// </summary>
+    public class AsyncSuffixAnalyzerOptions : AbstractAnalyzerOptions {
+        protected override string Category => "Norrador.CodeStyle";
+        protected override string Title => "Отсутствует суффикс Async в имени асинхронного метода";
+        /// <summary>
+        ///     Видов синтаксических узлов, обрабатываемых анализатором
+        /// </summary>
+        /// <remarks>
+        ///     Необходимо задать, чтобы иметь возможность регистрации анализатора для данного вида синтаксического дерева.
+        /// </remarks>
+        public override IEnumerable<SyntaxKind> SyntaxKinds =>
+            new List<SyntaxKind> { SyntaxKind.MethodDeclaration };
+        /// <summary>
+        ///     Серьезность диагностики
+        /// </summary>
+        protected override DiagnosticSeverity Severity => DiagnosticSeverity.Warning;
+        /// <summary>
+        ///     Идентификатор диагностики
+        /// </summary>
+        public override string DiagnosticId => "NORRADOR03001";
+    }
+}

@@ -1,0 +1,19 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading;
+using Microsoft.CodeAnalysis;
+using Norrador.Core.Analyzers.Abstractions.Parsers;
+
+namespace Norrador.Core.Analyzers.Modules.CodeStyle.Parsers
+{
+    /// <summary>
+    /// Parser for NORRADOR03007. GetNodes yields an empty sequence for any input.
+    /// </summary>
+    public class RequiredPropertyInitializerParser : ISyntaxNodesParser
+    {
+        public IEnumerable<SyntaxNode> GetNodes(SyntaxNode node, SemanticModel semanticModel, CancellationToken cancellationToken)
+        {
+            return Enumerable.Empty<SyntaxNode>();
+        }
+    }
+}
