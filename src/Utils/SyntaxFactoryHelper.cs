@@ -6,7 +6,6 @@ using Norrador.Core.Analyzers.Constants;
 using Norrador.Core.Analyzers.Extensions.Semantic;
 using Norrador.Core.Analyzers.Extensions.Syntax;
 using Norrador.Core.Analyzers.Services;
-using Norrador.Core.CodeGenerator.Models.Types;
 using System;
 using System.Collections.Generic;
 using System.Collections.Immutable;

@@ -7,7 +7,7 @@ namespace Norrador.Core.Analyzers.Abstractions.Parsers;
 /// <summary>
 /// Парсер дополнительных локаций
 /// </summary>
-public interface ISyntaxNodesLocator
+public interface ISyntaxNodesLocator : ISyntaxNodesParser
 {
     /// <summary>
     /// Разбор локаций из узла
