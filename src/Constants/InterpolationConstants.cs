@@ -14,8 +14,8 @@ public static class InterpolationConstants
     /// <summary>
     /// The trailing space lets the caller close the tag directly after it.
     /// </summary>
-    public static string InheritdocText(bool addCref, string crefText)
-        => "inheritdoc" + (addCref ? $" cref=\"{GetXmlEscapedString(crefText)}\"" : string.Empty) + " ";
+    public static string InheritdocText(bool isExplicit, string crefText)
+        => "inheritdoc" + (isExplicit ? $" cref=\"{GetXmlEscapedString(crefText)}\"" : string.Empty) + " ";
 
     /// <summary>
     /// Angle brackets would break the XML doc comment, so they become braces, the form that cref

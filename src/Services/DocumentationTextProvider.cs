@@ -53,7 +53,7 @@ namespace Norrador.Core.Analyzers.Services
             AddPredefinedDictionaryTo(Options.PropertiesDocumentations);
         }
 
-        public DocumentationTextProvider([NotNull] Diagnostic diagnostic)
+        public DocumentationTextProvider([NotNull] Diagnostic diagnostic) : this()
         {
             SetAnalyzerOptions(diagnostic);
         }

@@ -191,7 +191,7 @@ namespace Norrador.Core.Analyzers.Utils
         /// <returns>
         /// <para type="description">Generated code file <see cref="SyntaxNode" />.</para>
         /// </returns>
-        public static MemberDeclarationSyntax AddParamTag([NotNull] MemberDeclarationSyntax member, [NotNull] IParameterSymbol parameterSymbol, DocumentationTextProvider textProvider = null)
+        public static MemberDeclarationSyntax AddParamTag([NotNull] this MemberDeclarationSyntax member, [NotNull] IParameterSymbol parameterSymbol, DocumentationTextProvider textProvider = null)
         {
             var nodes = member.GetDocumentationsXmlNodes().ToList();
 
@@ -812,7 +812,7 @@ namespace Norrador.Core.Analyzers.Utils
         /// <para type="description">Updated <see cref="MemberDeclarationSyntax" />.</para>
         /// </returns>
         [NotNull]
-        public static MemberDeclarationSyntax RemoveXmlDocTag([NotNull] MemberDeclarationSyntax member, Func<XmlNodeSyntax, bool> isExpectedTag)
+        public static MemberDeclarationSyntax RemoveXmlDocTag([NotNull] this MemberDeclarationSyntax member, Func<XmlNodeSyntax, bool> isExpectedTag)
         {
             // The nodes are materialized to an array so each lambda call can look one node ahead
             // by index.

@@ -40,6 +40,16 @@ public static class AnalyzerRunner
         DiagnosticsAsync(new TAnalyzer(), source, options);
 
     /// <summary>
+    /// The trimmed source line each diagnostic of the analyzer starts on.
+    /// </summary>
+    public static async Task<string[]> FlaggedLinesAsync<TAnalyzer>(string source, string? options = null)
+        where TAnalyzer : DiagnosticAnalyzer, new() =>
+        (await DiagnosticsAsync<TAnalyzer>(source, options))
+        .Select(x => x.Location.SourceTree!.GetText().Lines[x.Location.GetLineSpan().StartLinePosition.Line]
+            .ToString().Trim())
+        .ToArray();
+
+    /// <summary>
     /// Applies the code action with the given index that the fix registers for the first diagnostic
     /// with the given id, and returns the document's new text.
     /// </summary>

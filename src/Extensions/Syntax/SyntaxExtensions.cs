@@ -179,6 +179,19 @@ public static class SyntaxExtensions
     }
 
     /// <summary>
+    ///     Checks if a member is visible outside its assembly's internals and so needs documentation:
+    ///     public and protected members, enum members and interface members.
+    /// </summary>
+    /// <param name="member">The member declaration syntax to check.</param>
+    /// <returns>
+    ///     True if the member needs documentation, otherwise false.
+    /// </returns>
+    public static bool HasDocumentedAccessModifiers(this MemberDeclarationSyntax member) =>
+        member is EnumMemberDeclarationSyntax
+        || member.Parent is InterfaceDeclarationSyntax
+        || member.HasAnyModifiers(SyntaxKind.PublicKeyword, SyntaxKind.ProtectedKeyword);
+
+    /// <summary>
     ///     Checks if the invocation is a log level check invocation.
     /// </summary>
     /// <param name="invocation">The invocation syntax to check.</param>

@@ -86,5 +86,10 @@ namespace Norrador.Core.Analyzers.Modules.XmlDoc.CodeActions
                             SyntaxFactory.List<XmlNodeSyntax>(xmlNodes)))),
                 cancellationToken);
         }
+
+        /// <summary>
+        /// The summary is the tag that inheritdoc replaces; the last node is checked with null.
+        /// </summary>
+        private static bool IsElementToRemove(XmlNodeSyntax? node) => node.IsXmlElementWithName("summary");
     }
 }

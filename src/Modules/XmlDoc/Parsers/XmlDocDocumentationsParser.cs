@@ -50,5 +50,15 @@ namespace Norrador.Core.Analyzers.Modules.XmlDoc.Parsers
                 return false;
             return string.IsNullOrWhiteSpace (node.GetDocumentationComment());
         }
+
+        /// <summary>
+        /// A partial type another of whose declarations carries a documentation comment.
+        /// </summary>
+        private static bool IsPartialClassWithDocumentation (SyntaxNode node, SemanticModel semanticModel,
+                                                             CancellationToken cancellationToken) =>
+            node is TypeDeclarationSyntax type && type.Modifiers.Any(SyntaxKind.PartialKeyword) &&
+            semanticModel.GetDeclaredSymbol(type, cancellationToken)?.DeclaringSyntaxReferences
+                .Select(x => x.GetSyntax(cancellationToken))
+                .Any(x => x != node && !string.IsNullOrWhiteSpace(x.GetDocumentationComment())) == true;
     }
 }

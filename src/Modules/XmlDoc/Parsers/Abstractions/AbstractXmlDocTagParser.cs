@@ -21,6 +21,31 @@ public abstract class AbstractXmlDocTagParser : AbstractParametrizedParser<Docum
     protected virtual bool ReturnTrueIfSuitableXmlDocumentationExist => false;
 
     /// <summary>
+    /// With CheckOnlyExisting the tag only has to be present; otherwise a tag must be blank, and
+    /// whether the provider has text for it decides between the empty and the fill parsers.
+    /// </summary>
+    public override bool IsDesiredNode(
+        SyntaxNode node,
+        SemanticModel semanticModel,
+        CancellationToken cancellationToken)
+    {
+        if (!IsDesiredNodeInternal(node, semanticModel, cancellationToken))
+        {
+            return false;
+        }
+
+        var tags = GetTags(node);
+
+        if (CheckOnlyExisting)
+        {
+            return tags.Any();
+        }
+
+        return tags.Any(x => string.IsNullOrWhiteSpace(x.GetTextDescription()))
+               && IsSuitableDocumentationExist(node, semanticModel, cancellationToken) == ReturnTrueIfSuitableXmlDocumentationExist;
+    }
+
+    /// <summary>
     /// Extra filter for subclasses; by default it accepts every node.
     /// </summary>
     protected virtual bool IsDesiredNodeInternal(
@@ -60,4 +85,13 @@ public abstract class AbstractXmlDocTagParser : AbstractParametrizedParser<Docum
             _ => false
         };
     }
+
+    /// <summary>
+    /// A parameter's tags are the param tags of its member that name it.
+    /// </summary>
+    private IEnumerable<XmlElementSyntax> GetTags(SyntaxNode node) =>
+        node is ParameterSyntax parameter
+            ? parameter.Parent.Parent.GetXmlTagElements(TagNames)
+                .Where(x => x.HasNameWithAttributeValue(parameter.Identifier.ValueText))
+            : node.GetXmlTagElements(TagNames);
 }
