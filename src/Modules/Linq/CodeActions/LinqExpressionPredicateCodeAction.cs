@@ -138,23 +138,23 @@ namespace Norrador.Core.Analyzers.Modules.Linq.CodeActions
             string localBuilderName,
             StatementSyntax predicate)
         {
-            var invocationParent = _invocation.FindFirstParent<StatementSyntax>();
-            if (invocationParent == null || parentBlock == null)
-                return parentBlock;
+            // The nearest statement that sits in a block takes the declaration, so a call nested in
+            // an if, using or foreach block is rewritten too; without one nothing is changed.
+            var invocationParent = _invocation.Ancestors().OfType<StatementSyntax>()
+                .FirstOrDefault(x => x.Parent is BlockSyntax);
+            if (invocationParent?.Parent is not BlockSyntax block || parentBlock == null)
+                return null;
 
-            // Only direct statements of the method body are searched; if the call sits in a nested
-            // block the index is -1 and the body is returned unchanged.
-            var statements = parentBlock.Statements.ToList();
+            var statements = block.Statements.ToList();
             var parentStatementIndex = statements.IndexOf(invocationParent);
-            if (parentStatementIndex == -1)
-                return parentBlock;
 
             statements[parentStatementIndex] =
                 invocationParent.ReplaceNode(_invocation, GetChangedInvocation(localBuilderName));
             // Inserting at the old index pushes the rewritten statement down one, so the
             // declaration lands right before it.
             statements.Insert(parentStatementIndex, predicate);
-            return parentBlock.WithStatements(SyntaxFactory.List(statements));
+            var changedBlock = block.WithStatements(SyntaxFactory.List(statements));
+            return block == parentBlock ? changedBlock : parentBlock.ReplaceNode(block, changedBlock);
         }
 
         private InvocationExpressionSyntax GetChangedInvocation(string localBuilderName)

@@ -35,25 +35,39 @@ namespace Norrador.Core.Analyzers.Modules.Linq.Parsers
         public IEnumerable<SyntaxNode> GetNodes(SyntaxNode node, SemanticModel semanticModel,
             CancellationToken cancellationToken)
         {
-            // nameof yields "IQueryable", matched against method names in the receiver chain, not
-            // as a type check.
-            const string iqueriableType = nameof(IQueryable);
             var invocations = node
                 .DescendantNodesAndSelf()
                 .OfType<InvocationExpressionSyntax>()
-                .Where(IsExpectedMethod)
-                .Where(invocation => !invocation.ContainsDiagnostics)
-                .Where(invocation => invocation.ArgumentList?.Arguments.Any() == true)
-                .Where(invocation => invocation.ArgumentList.Arguments.First().Expression is SimpleLambdaExpressionSyntax)
-                .Where(invocation => invocation.Expression is MemberAccessExpressionSyntax member
-                                     && (IsQueryable(member.Expression, semanticModel, cancellationToken)
-                                         || member.Expression.DescendantNodes()
-                                             .OfType<InvocationExpressionSyntax>()
-                                             .Any(x => x.IsInvokeMethod(iqueriableType)
-                                                       || x.IsInvokeMethod(nameof(Queryable.AsQueryable)))))
+                .Where(invocation => IsExpectedInvocation(invocation, semanticModel, cancellationToken))
                 .Cast<SyntaxNode>();
             foreach (var invocation in invocations)
                 yield return invocation;
+        }
+
+        /// <summary>
+        /// Only the node itself is checked, so an outer call is not reported for a nested one.
+        /// </summary>
+        public bool IsDesiredNode(SyntaxNode node, SemanticModel semanticModel, CancellationToken cancellationToken) =>
+            node is InvocationExpressionSyntax invocation && IsExpectedInvocation(invocation, semanticModel, cancellationToken);
+
+        private static bool IsExpectedInvocation(
+            InvocationExpressionSyntax invocation,
+            SemanticModel semanticModel,
+            CancellationToken cancellationToken)
+        {
+            // nameof yields "IQueryable", matched against method names in the receiver chain, not
+            // as a type check.
+            const string iqueriableType = nameof(IQueryable);
+            return IsExpectedMethod(invocation)
+                   && !invocation.ContainsDiagnostics
+                   && invocation.ArgumentList?.Arguments.Any() == true
+                   && invocation.ArgumentList.Arguments.First().Expression is SimpleLambdaExpressionSyntax
+                   && invocation.Expression is MemberAccessExpressionSyntax member
+                   && (IsQueryable(member.Expression, semanticModel, cancellationToken)
+                       || member.Expression.DescendantNodes()
+                           .OfType<InvocationExpressionSyntax>()
+                           .Any(x => x.IsInvokeMethod(iqueriableType)
+                                     || x.IsInvokeMethod(nameof(Queryable.AsQueryable))));
         }
 
         private static bool IsExpectedMethod(InvocationExpressionSyntax invocation)

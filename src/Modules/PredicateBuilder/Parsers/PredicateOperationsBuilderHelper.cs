@@ -52,7 +52,7 @@ namespace Norrador.Core.Analyzers.Modules.PredicateBuilder.Parsers
 
 			// TryGetValue writes isFactory on every call, so after Any stops it holds the flag of
 			// the first matching type name.
-			var builderNameExistInTypes = identifierSymbol.GetAllBaseTypes(withBaseObject: true, withInterfaces: true)
+			var builderNameExistInTypes = identifierSymbol.GetAllBaseTypes(withFullHierarchy: true)
 				.Append(identifierSymbol)
 				.Any(type => builderTypeNamesIsFactory.TryGetValue(type.Name, out isFactory));
 
@@ -107,7 +107,7 @@ namespace Norrador.Core.Analyzers.Modules.PredicateBuilder.Parsers
 		{
 			// Assumes IsPredicateBuilder already set the generic type; a null type here would
 			// fail.
-			var hasIEntityIdInterface = _predicateBuilderGenericType.GetAllBaseTypes(withBaseObject: true, withInterfaces: true)
+			var hasIEntityIdInterface = _predicateBuilderGenericType.GetAllBaseTypes(withFullHierarchy: true)
 				.Any(x => x.IsGenericType && x.OriginalDefinition.Name.Equals("IEntityId", StringComparison.Ordinal));
 
 			if (!hasIEntityIdInterface)

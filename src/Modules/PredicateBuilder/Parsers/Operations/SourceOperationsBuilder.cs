@@ -161,11 +161,11 @@ namespace Norrador.Core.Analyzers.Modules.PredicateBuilder.Parsers.Operations
 
       var logicalOperationArguments = PredicateBuilderOperationArguments.Create(binaryExpression);
 
-      // Binary expressions other than && or || that give no comparison arguments are dropped
-      // entirely and not kept as NoChange.
+      // Binary expressions other than && or || that give no comparison arguments are kept as
+      // NoChange.
       if (logicalOperationArguments is null && !expression.IsKind(SyntaxKind.LogicalAndExpression) && !expression.IsKind(SyntaxKind.LogicalOrExpression))
       {
-        return collection;
+        return collection.Append(CreateNoChangeExpression(expression));
       }
 
       if (expression.Kind() == SyntaxKind.LogicalAndExpression)
@@ -175,8 +175,8 @@ namespace Norrador.Core.Analyzers.Modules.PredicateBuilder.Parsers.Operations
 
       var model = _logicalOperation.Create(binaryExpression, logicalOperationArguments);
 
-      // A null model means the comparison could not be translated, and nothing is added for it.
-      return model == null ? collection : collection.Append(model);
+      // A null model means the comparison could not be translated, so it is kept as NoChange.
+      return collection.Append(model ?? CreateNoChangeExpression(expression));
     }
 
     private IEnumerable<OperationPropertyModel> GetNoBinaryOperations(CSharpSyntaxNode expression, IEnumerable<OperationPropertyModel> collection)

@@ -35,12 +35,10 @@ namespace Norrador.Core.Analyzers.Modules.PredicateBuilder.Parsers.Operations.Mo
         public override int Priority => OperationPriorities.TwoArgumentsOperationPriority;
 
         /// <summary>
-        /// Counts every operation of either type, including ones already translated, and requires
-        /// exactly two. Two LessThan and no GreaterThan also count as 2, so Create can still return
-        /// null.
+        /// Requires exactly one operation of each type, so Create always finds its pair.
         /// </summary>
         public override bool CanBuild(IEnumerable<BaseSourceExpressionOperation> operations)
-            => operations.Count(x => x.Type == LeftType || x.Type == RightType) == 2;
+            => operations.Count(x => x.Type == LeftType) == 1 && operations.Count(x => x.Type == RightType) == 1;
 
         /// <summary>
         /// The lambda parameter name comes from the left operand. For example, with values 1 and 9

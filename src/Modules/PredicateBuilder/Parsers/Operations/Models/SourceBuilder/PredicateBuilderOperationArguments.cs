@@ -128,10 +128,14 @@ namespace Norrador.Core.Analyzers.Modules.PredicateBuilder.Parsers.Operations.Mo
             }
 
             // Cuts the receiver before the called method, for example "x.Name.StartsWith" gives
-            // "x.Name"; it relies on ".Method" being present in the receiver text, otherwise
-            // IndexOf returns -1 and Substring throws.
-            var selectorBody = expression.Substring(0,
-                expression.IndexOf("." + invocation.GetCalledMethod(), System.StringComparison.Ordinal));
+            // "x.Name"; a call without a receiver, such as "IsOk(t)", has no selector to map.
+            var methodIndex = expression.IndexOf("." + invocation.GetCalledMethod(), System.StringComparison.Ordinal);
+            if (methodIndex < 0)
+            {
+                return null;
+            }
+
+            var selectorBody = expression.Substring(0, methodIndex);
             // When the argument references the lambda parameter, as in "list.Contains(x.Id)", the
             // argument becomes the selector and the receiver the value.
             return argument.Contains(argumentLambdaParameter + ".")
