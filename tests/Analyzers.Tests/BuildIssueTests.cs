@@ -50,6 +50,7 @@ public class BuildIssueTests
             {
                 bool A(List<int> l) => l.Count > 0;
                 bool B(List<int> l) => l.Count > 5;
+                bool E(int[] a) => a.Length == 0;
             }
             """;
 
@@ -57,8 +58,12 @@ public class BuildIssueTests
         var fixedSource = await AnalyzerRunner.FixAsync<EnumerableLengthCheckAnalyzer,
             ReplaceEnumerableLengthCheckCodeFix>(source, "NORRADOR17001");
 
-        Assert.Single(diagnostics);
+        var fixedEmpty = await AnalyzerRunner.FixAsync<EnumerableLengthCheckAnalyzer,
+            ReplaceEnumerableLengthCheckCodeFix>(source.Replace("l.Count > 0", "l.Any()"), "NORRADOR17001");
+
+        Assert.Equal(2, diagnostics.Length);
         Assert.Contains("bool A(List<int> l) => l.Any();", fixedSource);
+        Assert.Contains("bool E(int[] a) => !a.Any();", fixedEmpty);
         Assert.Contains("using System.Linq;", fixedSource);
         Assert.Contains("bool B(List<int> l) => l.Count > 5;", fixedSource);
     }

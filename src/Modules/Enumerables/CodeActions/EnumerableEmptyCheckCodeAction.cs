@@ -43,7 +43,7 @@ namespace Norrador.Core.Analyzers.Modules.Enumerables.CodeActions
             var extensionName = _binaryExpression.IsKind(SyntaxKind.LogicalAndExpression)
                 ? IsNotNullOrEmptyName
                 : IsNullOrEmptyName;
-            var changedExpression = SyntaxFactoryHelper.CreateSimpleInvocation(identifier, extensionName);
+            ExpressionSyntax changedExpression = SyntaxFactoryHelper.CreateSimpleInvocation(identifier, extensionName);
             // A conditional-access receiver makes the call return bool?, so "== true" keeps the
             // result bool.
             if (identifier is ConditionalAccessExpressionSyntax)

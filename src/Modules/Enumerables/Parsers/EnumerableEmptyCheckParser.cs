@@ -89,7 +89,7 @@ namespace Norrador.Core.Analyzers.Modules.Enumerables.Parsers
             // The type itself is appended so a declared IEnumerable<T> matches as well as types
             // that implement it. Names are compared by suffix with the generic arity, so any
             // IEnumerable`1 qualifies.
-            IEnumerable<ITypeSymbol> types = type.GetAllBaseTypes(includeInterfaces: true, includeGenericInterfaces: true).Append(type!);
+            IEnumerable<ITypeSymbol> types = type.GetAllBaseTypes(withFullHierarchy: true).Append(type!);
             return types.Any(type => type?.OriginalDefinition.MetadataName.EndsWith("IEnumerable`1") == true);
         }
 

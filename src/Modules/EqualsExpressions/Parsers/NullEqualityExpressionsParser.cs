@@ -42,6 +42,16 @@ namespace Norrador.Core.Analyzers.Modules.EqualsExpressions.Parsers
                    semanticModel.IsNotInExpressionArgument(binary, cancellationToken);
         }
 
+        /// <summary>
+        /// A comparison with the null literal on the right, or of an enum value with a constant enum
+        /// member; the right operand is what the fix turns into the pattern.
+        /// </summary>
+        private static bool IsExpectedExpression(BinaryExpressionSyntax binary, SemanticModel semanticModel,
+            CancellationToken cancellationToken) =>
+            binary.Right.IsKind(SyntaxKind.NullLiteralExpression) ||
+            IsEnum(binary.Left, semanticModel, cancellationToken) &&
+            IsEnum(binary.Right, semanticModel, cancellationToken, isConstant: true);
+
         private static bool IsEnum(ExpressionSyntax expression, SemanticModel semanticModel,
             CancellationToken cancellationToken, bool isConstant = false)
         {

@@ -45,7 +45,7 @@ namespace Norrador.Core.Analyzers.Modules.Tasks.CodeActions
             }
 
             // Example: Task.WhenAll(tasks) becomes tasks.WhenAllAsync().
-            var whenAllInvocation = tasksExpression.AddInvocation(WhenAllAsyncExtensionMethodName);
+            var whenAllInvocation = tasksExpression.AddInvocation(WhenAllAsyncExtensionMethodName, Enumerable.Empty<ArgumentSyntax>());
 
             var document = await _document.ReplaceNode(_invocation, whenAllInvocation, cancellationToken).ConfigureAwait(false);
 

@@ -3,6 +3,7 @@ using Microsoft.CodeAnalysis;
 using Microsoft.CodeAnalysis.CodeActions;
 using Microsoft.CodeAnalysis.CSharp;
 using Microsoft.CodeAnalysis.CSharp.Syntax;
+using Norrador.Core.Analyzers.Extensions.Syntax;
 
 namespace Norrador.Core.Analyzers.Modules.Tasks.CodeActions
 {
@@ -25,6 +26,37 @@ namespace Norrador.Core.Analyzers.Modules.Tasks.CodeActions
         public override string EquivalenceKey => Title;
 
         public override string Title { get; }
+
+        /// <summary>
+        /// Awaits the returned task, so the resource is disposed only after it completes, and makes
+        /// the method async where it is not yet.
+        /// </summary>
+        protected override async Task<Document> GetChangedDocumentAsync(CancellationToken cancellationToken)
+        {
+            var root = await _document.GetSyntaxRootAsync(cancellationToken).ConfigureAwait(false);
+            var method = _returnStatement.FindFirstParent<MethodDeclarationSyntax>();
+            if (root is null || method is null)
+                return _document;
+
+            var changedMethod = method.ReplaceNode(_returnStatement, AddAwaitToReturnExpression(_returnStatement));
+            if (!changedMethod.Modifiers.Any(SyntaxKind.AsyncKeyword))
+                changedMethod = AddAsyncModifier(changedMethod);
+
+            return _document.WithSyntaxRoot(root.ReplaceNode(method, changedMethod));
+        }
+
+        /// <summary>
+        /// Without other modifiers the keyword takes over the return type's leading trivia, so the
+        /// indentation stays in front of the declaration.
+        /// </summary>
+        private static MethodDeclarationSyntax AddAsyncModifier(MethodDeclarationSyntax method)
+        {
+            var asyncToken = SyntaxFactory.Token(SyntaxKind.AsyncKeyword).WithTrailingTrivia(SyntaxFactory.Space);
+            return method.Modifiers.Any()
+                ? method.AddModifiers(asyncToken)
+                : method.WithReturnType(method.ReturnType.WithoutLeadingTrivia())
+                    .AddModifiers(asyncToken.WithLeadingTrivia(method.ReturnType.GetLeadingTrivia()));
+        }
 
         private static ReturnStatementSyntax AddAwaitToReturnExpression(ReturnStatementSyntax returnStatement)
         {
