@@ -83,7 +83,7 @@ namespace Norrador.Core.Analyzers.Services
 				return (unit.InsertNodesBefore(methodDeclarations.First(), new[] { constructor }) as CompilationUnitSyntax)!;
 			}
 
-			var descendants = typeDeclaration.DescendantNodes(x => x is FieldDeclarationSyntax || x is PropertyDeclarationSyntax).ToList();
+			var descendants = typeDeclaration.DescendantNodes().Where(x => x is FieldDeclarationSyntax || x is PropertyDeclarationSyntax).ToList();
 			return descendants.Any() ? (unit.InsertNodesAfter(descendants.Last(), new[] { constructor }) as CompilationUnitSyntax)! : unit;
 		}
 

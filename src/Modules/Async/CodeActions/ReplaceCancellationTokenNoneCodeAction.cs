@@ -68,7 +68,7 @@ namespace Norrador.Core.Analyzers.Modules.Async.CodeActions {
         private static List<MemberAccessExpressionSyntax> GetCancellationTokenNoneExpressions([NotNull] BaseMethodDeclarationSyntax method)
             =>method.Body.DescendantNodes()
                 .OfType<MemberAccessExpressionSyntax>()
-                .Where(x => x.IsExpectedMemberAccess(nameof(CancellationToken), "None"))
+                .Where(x => x.IsExpectedMemberAccess(nameof(CancellationToken), new[] { "None" }))
                 .ToList();
     }
 }

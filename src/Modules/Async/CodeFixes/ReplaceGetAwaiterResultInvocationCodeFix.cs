@@ -6,7 +6,6 @@ using Microsoft.CodeAnalysis.CodeFixes;
 using Microsoft.CodeAnalysis.CSharp.Syntax;
 using Norrador.Core.Analyzers.Abstractions.CodeFixes;
 using Norrador.Core.Analyzers.Constants;
-using Norrador.Core.Analyzers.Extensions.SyntaxNodes;
 using Norrador.Core.Analyzers.Modules.Async.CodeActions;
 
 namespace Norrador.Core.Analyzers.Modules.Async.CodeFixes

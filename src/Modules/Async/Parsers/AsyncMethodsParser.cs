@@ -54,6 +54,15 @@ namespace Norrador.Core.Analyzers.Modules.Async.Parsers
                    (!methodDeclaration.Identifier.Text.EndsWith(AsyncSuffix, StringComparison.Ordinal));
         }
 
+        /// <summary>
+        /// The name is the method's own to change: not the entry point, not an override and not an
+        /// explicit interface implementation.
+        /// </summary>
+        private static bool CanHaveAsyncSuffix(MethodDeclarationSyntax method) =>
+            !method.Identifier.ValueText.Equals("Main", StringComparison.Ordinal) &&
+            !method.Modifiers.Any(SyntaxKind.OverrideKeyword) &&
+            method.ExplicitInterfaceSpecifier is null;
+
         private static bool MethodIsInternalDeclared(ISymbol type, ISymbol method)
         {
             if(!(type is ITypeSymbol typeSymbol) ||

@@ -51,7 +51,7 @@ namespace Norrador.Core.Analyzers.Modules.Async.Parsers
         private static IEnumerable<MemberAccessExpressionSyntax> SelectMemberAccessExpressions(SyntaxNode node) =>
             node?.DescendantNodes()
             .OfType<MemberAccessExpressionSyntax>()
-            .Where(x => x.IsExpectedMemberAccess(nameof(CancellationToken), nameof(CancellationToken.None)))
+            .Where(x => x.IsExpectedMemberAccess(nameof(CancellationToken), new[] { nameof(CancellationToken.None) }))
             ?? Enumerable.Empty<MemberAccessExpressionSyntax>();
     }
 }

@@ -23,9 +23,9 @@ namespace Norrador.Core.Analyzers.Modules.Logger.Parsers
         protected override IEnumerable<string> MethodsNames => new[] {"WriteLine"};
 
         /// <inheritdoc />
-        protected override bool HasGoodSyntax(SyntaxNode node, SemanticModel semanticModel, CancellationToken cancellationToken)
-            => node is InvocationExpressionSyntax invocationExpressionSyntax &&
-               invocationExpressionSyntax.ArgumentList.Arguments.Count == ExpectedArgumentsCount &&
+        protected override bool IsDesiredNodeInternal(InvocationExpressionSyntax invocationExpressionSyntax,
+            SemanticModel semanticModel, CancellationToken cancellationToken)
+            => invocationExpressionSyntax.ArgumentList.Arguments.Count == ExpectedArgumentsCount &&
                invocationExpressionSyntax.ArgumentList.Arguments.First().Expression is {} argumentExpression &&
                argumentExpression.Kind() is SyntaxKind.StringLiteralExpression or SyntaxKind.AddExpression or SyntaxKind.SimpleMemberAccessExpression;
     }

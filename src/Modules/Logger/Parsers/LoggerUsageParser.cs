@@ -127,6 +127,22 @@ namespace Norrador.Core.Analyzers.Modules.Logger.Parsers
         }
 
         /// <summary>
+        /// The if statements that may guard the call: those whose body holds it, and the throwing
+        /// guard ifs that come before it in its block.
+        /// </summary>
+        private static IEnumerable<IfStatementSyntax> FindPossibleIfStatements(ExpressionStatementSyntax expression, SemanticModel semanticModel)
+        {
+            var enclosingIfStatements = expression.FindParents<IfStatementSyntax>()
+                .Where(ifStatement => ifStatement.Statement.Span.Contains(expression.Span));
+            var block = expression.FindFirstParent<BlockSyntax>();
+
+            return block is null
+                ? enclosingIfStatements
+                : enclosingIfStatements.Concat(FindThrowingIfStatementsInBlock(block)
+                    .Where(ifStatement => ifStatement.Span.End <= expression.SpanStart));
+        }
+
+        /// <summary>
         /// Finds if statements whose body throws anywhere inside, including nested blocks.
         /// </summary>
         private static IEnumerable<IfStatementSyntax> FindThrowingIfStatementsInBlock(SyntaxNode block)
