@@ -487,7 +487,7 @@ namespace Norrador.Core.Analyzers.Utils
         /// <returns>
         /// Returns new <see cref="MethodDeclarationSyntax"/> with additional parameter.
         /// </returns>
-        public static MethodDeclarationSyntax AddMethodParameter([CanBeNull] MethodDeclarationSyntax method,
+        public static MethodDeclarationSyntax AddMethodParameter([CanBeNull] this MethodDeclarationSyntax method,
             [NotNull] string parameterType,
             [NotNull] string parameterName,
             string defaultValue)

@@ -7,6 +7,7 @@ using Microsoft.CodeAnalysis.CSharp;
 using Microsoft.CodeAnalysis.CSharp.Syntax;
 using Microsoft.CodeAnalysis.Diagnostics;
 using Norrador.Core.Analyzers.Abstractions.Analyzers;
+using Norrador.Core.Analyzers.Extensions.Semantic;
 using Norrador.Core.Analyzers.Extensions.Syntax;
 using Norrador.Core.Analyzers.Modules.Controllers.CodeActions;
 
@@ -31,6 +32,25 @@ namespace Norrador.Core.Analyzers.Modules.Controllers.Analyzers
     public override ImmutableArray<DiagnosticDescriptor> SupportedDiagnostics => CreateDiagnostics();
 
     protected override IEnumerable<SyntaxKind> SyntaxKinds => ControllerEndpointsAttributesAnalyzerOptions.SyntaxKinds;
+
+    /// <summary>
+    /// Each public method of a controller without a verb attribute gets one diagnostic per verb,
+    /// on its name, so the fix finds the enclosing method.
+    /// </summary>
+    protected override void AnalyzeSyntax(SyntaxNodeAnalysisContext context)
+    {
+      if (!context.Node.IsController(context.SemanticModel, context.CancellationToken))
+        return;
+
+      var methods = ((ClassDeclarationSyntax)context.Node).Members
+        .OfType<MethodDeclarationSyntax>()
+        .Where(method => method.HasAnyModifiers(PublicKeyword)
+                         && !context.SemanticModel.GetDeclaredSymbol(method, context.CancellationToken)
+                           .ContainsAttributeName(EndpointAttributesPrefix));
+
+      foreach (var method in methods)
+        ReportAllDiagnostics(context, method.Identifier.GetLocation());
+    }
 
     private static ImmutableArray<DiagnosticDescriptor> CreateDiagnostics() =>
       ImmutableArray.Create(ControllerEndpointsAttributesAnalyzerOptions.GetSupportedDiagnostic().ToArray());

@@ -2,9 +2,10 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using Microsoft.CodeAnalysis;
+using Microsoft.CodeAnalysis.CSharp;
 using Microsoft.CodeAnalysis.CSharp.Syntax;
 using Norrador.Core.Analyzers.Abstractions.Parsers;
-using Norrador.Core.Analyzers.Extensions.Collections;
+using Norrador.Core.Analyzers.Extensions;
 using Norrador.Core.Analyzers.Extensions.Semantic;
 using Norrador.Core.Analyzers.Extensions.Syntax;
 
@@ -28,5 +29,23 @@ namespace Norrador.Core.Analyzers.Modules.Controllers.Parsers
         /// </summary>
         public IEnumerable<SyntaxNode> GetNodes(SyntaxNode node, SemanticModel semanticModel, CancellationToken cancellationToken)
             => Enumerable.Empty<SyntaxNode>();
+
+        /// <summary>
+        /// A public, non-static controller method whose own attributes make no authorization
+        /// decision; an attribute on the class does not count.
+        /// </summary>
+        public bool IsDesiredNode(SyntaxNode node, SemanticModel semanticModel, CancellationToken cancellationToken)
+            => node is MethodDeclarationSyntax method
+               && method.HasAnyModifiers(SyntaxKind.PublicKeyword)
+               && !method.HasAnyModifiers(SyntaxKind.StaticKeyword)
+               && method.FindFirstParent<ClassDeclarationSyntax>().IsController(semanticModel, cancellationToken)
+               && method.GetSymbol<IMethodSymbol>(semanticModel, cancellationToken) is { } symbol
+               && !HasAuthorizeAnnotation(symbol);
+
+        /// <summary>
+        /// Shared with the controller-level check, so both read the same attribute names.
+        /// </summary>
+        internal static bool HasAuthorizeAnnotation(ISymbol? symbol)
+            => AuthorizeAnnotationsNames.Any(name => symbol.ContainsAttributeName(name));
     }
 }

@@ -2,9 +2,10 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using Microsoft.CodeAnalysis;
+using Microsoft.CodeAnalysis.CSharp;
 using Microsoft.CodeAnalysis.CSharp.Syntax;
 using Norrador.Core.Analyzers.Abstractions.Parsers;
-using Norrador.Core.Analyzers.Extensions.Collections;
+using Norrador.Core.Analyzers.Extensions;
 using Norrador.Core.Analyzers.Extensions.Semantic;
 using Norrador.Core.Analyzers.Extensions.Syntax;
 
@@ -51,8 +52,15 @@ namespace Norrador.Core.Analyzers.Modules.Controllers.Parsers
                 return false;
             }
 
-            return AuthorizeAnnotationsNames
-                .Any(name => symbol.ContainsAttributeName(name));
+            return AuthorizeAnnotationsExistParser.HasAuthorizeAnnotation(symbol);
         }
+
+        private static bool AllMethodsHasAuthorizeAnnotations(ClassDeclarationSyntax declaration,
+            SemanticModel semanticModel, CancellationToken cancellationToken)
+            => declaration.Members
+                .OfType<MethodDeclarationSyntax>()
+                .Where(method => method.HasAnyModifiers(SyntaxKind.PublicKeyword))
+                .All(method => AuthorizeAnnotationsExistParser.HasAuthorizeAnnotation(
+                    method.GetSymbol<IMethodSymbol>(semanticModel, cancellationToken)));
     }
 }

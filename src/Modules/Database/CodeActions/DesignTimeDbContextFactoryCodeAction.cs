@@ -89,6 +89,15 @@ namespace Norrador.Core.Analyzers.Modules.Database.CodeActions
         }
 
         /// <summary>
+        /// IDbContextFactory.CreateDbContext takes no arguments, so the design-time ones are dropped.
+        /// </summary>
+        private static SyntaxNode GetChangedInvocation(
+            InvocationExpressionSyntax invocation,
+            SemanticModel semanticModel,
+            CancellationToken cancellationToken)
+            => invocation.WithArgumentList(SyntaxFactory.ArgumentList());
+
+        /// <summary>
         /// The constructor parameter is the starting point. The member it is assigned to is found
         /// from it, and all CreateDbContext calls on that member are found from that member.
         /// </summary>
