@@ -734,7 +734,7 @@ namespace Norrador.Core.Analyzers.Utils
         }
 
         [NotNull]
-        public static InvocationExpressionSyntax CreateSimpleInvocation([CanBeNull]ExpressionSyntax instance, string methodName)
+        public static InvocationExpressionSyntax CreateSimpleInvocation([CanBeNull] this ExpressionSyntax instance, string methodName)
         {
             // The instance may be null, as marked, and is passed on as the receiver expression
             // unchanged.

@@ -28,10 +28,18 @@ namespace Norrador.Core.Analyzers.Modules.DDD.Parsers
         {
             // The type may be null when the semantic model cannot resolve it.
             var typeSymbol = semanticModel.GetTypeInfo(member.Type).Type;
-            // A property is reported when at least one method returned by GetMethods changes it.
-            return GetMethods(member)
-                .Any(x => IsInitializeProperty(x, member, typeSymbol));
+            // A property with a private setter is reported when no method returned by GetMethods
+            // changes it, so nothing outside the constructor can set it.
+            return HasPrivateSetAccessor(member) &&
+                   !GetMethods(member).Any(x => IsInitializeProperty(x, member, typeSymbol));
         }
+
+        /// <summary>
+        /// The methods of the type that declares the property; constructors are not among them.
+        /// </summary>
+        private static IEnumerable<MethodDeclarationSyntax> GetMethods(PropertyDeclarationSyntax property) =>
+            property.FindFirstParent<TypeDeclarationSyntax>()?.Members.OfType<MethodDeclarationSyntax>() ??
+            Enumerable.Empty<MethodDeclarationSyntax>();
 
         /// <summary>
         /// Every expression inside the method is scanned, including those nested in lambdas and
@@ -54,7 +62,7 @@ namespace Norrador.Core.Analyzers.Modules.DDD.Parsers
             {
                 AssignmentExpressionSyntax assignment => assignment.Left,
                 InvocationExpressionSyntax invocation when
-                                    typeSymbol.IsGenericTypeOf(ListTypeName) => GetExpectedInvocationIdentifier(invocation),
+                                    typeSymbol.IsGenericTypeOf(ListTypeName) => invocation.GetInvocationIdentifier(),
                 PrefixUnaryExpressionSyntax unary when IsExpectedUnary(unary) => unary.Operand,
                 PostfixUnaryExpressionSyntax unary when IsExpectedUnary(unary) => unary.Operand,
                 _ => null,

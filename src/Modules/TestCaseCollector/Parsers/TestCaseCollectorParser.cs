@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using Microsoft.CodeAnalysis;
+using Microsoft.CodeAnalysis.CSharp;
 using Microsoft.CodeAnalysis.CSharp.Syntax;
 using Norrador.Core.Analyzers.Abstractions.Parsers;
 using Norrador.Core.Analyzers.Extensions.Semantic;
@@ -43,6 +44,13 @@ namespace Norrador.Core.Analyzers.Modules.TestCaseCollector.Parsers
             return c.DescendantNodes().OfType<MethodDeclarationSyntax>()
                 .Any(method => method.IsAsync(semanticModel, cancellationToken));
         }
+
+        /// <summary>
+        /// A public class that is neither static nor abstract, so it can be created for tests.
+        /// </summary>
+        private static bool HasValidModifiers(ClassDeclarationSyntax declaration) =>
+            declaration.HasAnyModifiers(SyntaxKind.PublicKeyword) &&
+            !declaration.HasAnyModifiers(SyntaxKind.StaticKeyword, SyntaxKind.AbstractKeyword);
 
         /// <summary>
         /// Constructor parameters count only when a ConstructorDeclarationSyntax is found within

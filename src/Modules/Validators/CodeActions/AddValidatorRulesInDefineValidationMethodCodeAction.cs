@@ -88,7 +88,10 @@ namespace Norrador.Core.Analyzers.Modules.Validators.CodeActions
                 .ToList();
 
 
-            var document = await _document.ReplaceNode(defineMethod, defineMethod.WithBody(SyntaxFactory.Block(statements)),
+            // An expression body, such as a throw, gives way to the block with the rules.
+            var changedMethod = defineMethod.WithExpressionBody(null).WithSemicolonToken(default)
+                .WithBody(SyntaxFactory.Block(statements));
+            var document = await _document.ReplaceNode(defineMethod, changedMethod,
                 cancellationToken).ConfigureAwait(false);
 
             // The generated calls are FluentValidation extension methods, so the using is added

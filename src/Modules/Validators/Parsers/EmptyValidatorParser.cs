@@ -24,6 +24,12 @@ public class EmptyValidatorParser : ISyntaxNodesParser, INorradorSymbolFinder
     /// <inheritdoc />
     public IEnumerable<SyntaxNode> GetNodes(SyntaxNode node, SemanticModel semanticModel, CancellationToken cancellationToken) => Enumerable.Empty<SyntaxNode>();
 
+    /// <summary>
+    /// A validator of a known type whose DefineValidation defines no rules.
+    /// </summary>
+    public bool IsDesiredNode(SyntaxNode node, SemanticModel semanticModel, CancellationToken cancellationToken) =>
+        GetSymbols(node, semanticModel, cancellationToken).Any() && HasEmptyDefineValidationMethod(node);
+
     /// <inheritdoc />
     public IEnumerable<ISymbol> GetSymbols(SyntaxNode node, SemanticModel semanticModel, CancellationToken cancellationToken)
     {
