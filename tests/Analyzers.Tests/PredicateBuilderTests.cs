@@ -158,4 +158,17 @@ public class PredicateBuilderTests
         Assert.Contains("_users.Where(predicate.Build()).Count()", fixedSource);
         Assert.Contains("INorradorPredicateBuilderFactory _predicateFactory", fixedSource);
     }
+
+    [Fact]
+    public async Task ExpressionBodiedQueryableFilter_GetsABlockBody()
+    {
+        var source = Repository("""
+            private readonly INorradorPredicateBuilderFactory _factory;
+            public User Find(int id) => _users.FirstOrDefault(x => x.Id == id);
+            """);
+
+        var fixedSource = await AnalyzerRunner.FixAsync<LinqExpressionsPredicateAnalyzer, LinqExpressionsPredicateCodeFix>(source, "NORRADOR17002");
+
+        Assert.Contains("return _users.FirstOrDefault(predicate.Build());\n    }\n", fixedSource);
+    }
 }

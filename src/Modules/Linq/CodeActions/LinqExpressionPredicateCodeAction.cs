@@ -112,6 +112,7 @@ namespace Norrador.Core.Analyzers.Modules.Linq.CodeActions
             return body == null
                 ? null
                 : method.WithExpressionBody(null)
+                    .WithSemicolonToken(default)
                     .WithBody(body);
         }
 
