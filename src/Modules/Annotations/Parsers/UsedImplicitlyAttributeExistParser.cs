@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
@@ -12,7 +13,7 @@ namespace Norrador.Core.Analyzers.Modules.Annotations.Parsers;
 public class UsedImplicitlyAttributeExistParser : ISyntaxNodesParser
 {
     /// <summary>
-    /// These constants are not read by any code in this class.
+    /// Handlers of this interface are created by the message bus, never by name in code.
     /// </summary>
     private const string BaseInterfaceName = "IAsyncMessageHandler";
     private const string UsedImplicitlyAttributeName = "UsedImplicitly";
@@ -21,5 +22,19 @@ public class UsedImplicitlyAttributeExistParser : ISyntaxNodesParser
     public IEnumerable<SyntaxNode> GetNodes(SyntaxNode node, SemanticModel semanticModel, CancellationToken cancellationToken)
     {
         return Enumerable.Empty<SyntaxNode>();
+    }
+
+    /// <summary>
+    /// A class without UsedImplicitly that implements the handler interface anywhere in its
+    /// hierarchy.
+    /// </summary>
+    public bool IsDesiredNode(SyntaxNode node, SemanticModel semanticModel, CancellationToken cancellationToken)
+    {
+        var symbol = node.GetSymbol<ITypeSymbol>(semanticModel, cancellationToken);
+
+        return symbol is not null
+               && !symbol.ContainsAttributeName(UsedImplicitlyAttributeName)
+               && symbol.GetAllBaseTypes(withFullHierarchy: true)
+                   .Any(x => x.Name.Equals(BaseInterfaceName, StringComparison.Ordinal));
     }
 }

@@ -2,6 +2,8 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using Microsoft.CodeAnalysis;
+using Microsoft.CodeAnalysis.CSharp;
+using Microsoft.CodeAnalysis.CSharp.Syntax;
 using Norrador.Core.Analyzers.Abstractions.Parsers;
 
 namespace Norrador.Core.Analyzers.Modules.CodeStyle.Parsers
@@ -14,6 +16,15 @@ namespace Norrador.Core.Analyzers.Modules.CodeStyle.Parsers
         public IEnumerable<SyntaxNode> GetNodes(SyntaxNode node, SemanticModel semanticModel, CancellationToken cancellationToken)
         {
             return Enumerable.Empty<SyntaxNode>();
+        }
+
+        /// <summary>
+        /// A required property with an initializer, which the object initializer always overwrites.
+        /// </summary>
+        public bool IsDesiredNode(SyntaxNode node, SemanticModel semanticModel, CancellationToken cancellationToken)
+        {
+            return node is PropertyDeclarationSyntax { Initializer: not null } property
+                   && property.Modifiers.Any(SyntaxKind.RequiredKeyword);
         }
     }
 }

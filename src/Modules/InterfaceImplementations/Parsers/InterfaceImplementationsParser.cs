@@ -1,7 +1,9 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using Microsoft.CodeAnalysis;
+using Microsoft.CodeAnalysis.CSharp;
 using Microsoft.CodeAnalysis.CSharp.Syntax;
 using Norrador.Core.Analyzers.Abstractions.Parsers;
 using Norrador.Core.Analyzers.Extensions.Semantic;
@@ -55,6 +57,21 @@ namespace Norrador.Core.Analyzers.Modules.InterfaceImplementations.Parsers
             return allBaseTypes.Any() && ShouldHasDefinitionInParents(methodDeclaration, allBaseTypes, semanticModel,
                 cancellationToken);
         }
+
+        /// <summary>
+        /// A class, but not an attribute class, whose methods can be checked.
+        /// </summary>
+        private static bool HasExpectedConditions(ClassDeclarationSyntax? classNode, SemanticModel semanticModel,
+            CancellationToken cancellationToken)
+            => classNode is not null &&
+               !classNode.Identifier.ValueText.EndsWith(AttributeClassNameSuffix, StringComparison.Ordinal);
+
+        /// <summary>
+        /// Public instance methods that do not override a base member.
+        /// </summary>
+        private static bool HasValidModifiers(BaseMethodDeclarationSyntax method)
+            => method.HasAnyModifiers(SyntaxKind.PublicKeyword) &&
+               !method.HasAnyModifiers(SyntaxKind.StaticKeyword, SyntaxKind.OverrideKeyword);
 
         private static bool ShouldHasDefinitionInParents(
             BaseMethodDeclarationSyntax method,

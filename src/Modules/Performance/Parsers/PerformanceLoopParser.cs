@@ -78,7 +78,7 @@ namespace Norrador.Core.Analyzers.Modules.Performance.Parsers
 
             // A match on the type itself, any base type or any implemented interface is enough to
             // report the call.
-            return typeSymbol.GetAllBaseTypes(includeInterfaces: true)
+            return typeSymbol.GetAllBaseTypes(withFullHierarchy: true)
                              .Append(typeSymbol)
                              .Any(OptionsProvider.IsExpectedType);
         }
