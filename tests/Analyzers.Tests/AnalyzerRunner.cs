@@ -28,16 +28,13 @@ public static class AnalyzerRunner
     private static readonly CSharpParseOptions ParseOptions =
         new(LanguageVersion.CSharp12, DocumentationMode.Parse);
 
-    public static async Task<Diagnostic[]> DiagnosticsAsync(DiagnosticAnalyzer analyzer, string source,
-        string? options = null)
+    public static async Task<Diagnostic[]> DiagnosticsAsync<TAnalyzer>(string source, string? options = null)
+        where TAnalyzer : DiagnosticAnalyzer, new()
     {
-        var (_, document) = CreateDocument(source);
-        return await DiagnosticsAsync(analyzer, document, options);
+        var (workspace, document) = CreateDocument(source);
+        using (workspace)
+            return await DiagnosticsAsync(new TAnalyzer(), document, options);
     }
-
-    public static Task<Diagnostic[]> DiagnosticsAsync<TAnalyzer>(string source, string? options = null)
-        where TAnalyzer : DiagnosticAnalyzer, new() =>
-        DiagnosticsAsync(new TAnalyzer(), source, options);
 
     /// <summary>
     /// The trimmed source line each diagnostic of the analyzer starts on.

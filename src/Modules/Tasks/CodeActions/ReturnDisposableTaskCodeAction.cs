@@ -3,6 +3,7 @@ using Microsoft.CodeAnalysis;
 using Microsoft.CodeAnalysis.CodeActions;
 using Microsoft.CodeAnalysis.CSharp;
 using Microsoft.CodeAnalysis.CSharp.Syntax;
+using Norrador.Core.Analyzers.Extensions.Documents;
 using Norrador.Core.Analyzers.Extensions.Syntax;
 
 namespace Norrador.Core.Analyzers.Modules.Tasks.CodeActions
@@ -33,16 +34,15 @@ namespace Norrador.Core.Analyzers.Modules.Tasks.CodeActions
         /// </summary>
         protected override async Task<Document> GetChangedDocumentAsync(CancellationToken cancellationToken)
         {
-            var root = await _document.GetSyntaxRootAsync(cancellationToken).ConfigureAwait(false);
             var method = _returnStatement.FindFirstParent<MethodDeclarationSyntax>();
-            if (root is null || method is null)
+            if (method is null)
                 return _document;
 
             var changedMethod = method.ReplaceNode(_returnStatement, AddAwaitToReturnExpression(_returnStatement));
             if (!changedMethod.Modifiers.Any(SyntaxKind.AsyncKeyword))
                 changedMethod = AddAsyncModifier(changedMethod);
 
-            return _document.WithSyntaxRoot(root.ReplaceNode(method, changedMethod));
+            return await _document.ReplaceNode(method, changedMethod, cancellationToken).ConfigureAwait(false);
         }
 
         /// <summary>
