@@ -15,9 +15,11 @@ namespace Norrador.Core.Analyzers.Infrastructure
             var csMatchDictValues = JsonSerializer.Deserialize(ref reader, typeToConvert,options) as ConcurrentDictionary<string, TValue>;
             if (csMatchDictValues is null)
                 csMatchDictValues = new ConcurrentDictionary<string, TValue>();
-            // Keys differing only by case collide in the new comparer and make the constructor
-            // throw.
-            return new ConcurrentDictionary<string, TValue>(csMatchDictValues, StringComparer.OrdinalIgnoreCase);
+            // Keys differing only by case collide in the new comparer; one of their values is kept.
+            var result = new ConcurrentDictionary<string, TValue>(StringComparer.OrdinalIgnoreCase);
+            foreach (var pair in csMatchDictValues)
+                result[pair.Key] = pair.Value;
+            return result;
         }
 
         public override void Write(Utf8JsonWriter writer, ConcurrentDictionary<string, TValue> value, JsonSerializerOptions options)

@@ -1,4 +1,4 @@
-using System.Collections.Generic;
+using System.Collections.Concurrent;
 using System.Collections.Immutable;
 
 namespace Norrador.Core.Analyzers.Services;
@@ -9,14 +9,14 @@ namespace Norrador.Core.Analyzers.Services;
 public class AnalyzersOptionsStorage
 {
     /// <summary>
-    /// Single process-wide instance; the dictionary is not synchronized, so concurrent callers can
-    /// race.
+    /// Single process-wide instance; the dictionary is concurrent, since analyzers of several
+    /// projects register and read options at the same time.
     /// </summary>
     private static readonly AnalyzersOptionsStorage Instance = new();
     
     public static AnalyzersOptionsStorage Storage => Instance;
 
-    private readonly Dictionary<string, string> _projectsOptions = new ();
+    private readonly ConcurrentDictionary<string, string> _projectsOptions = new ();
 
     private AnalyzersOptionsStorage()
     {
@@ -33,7 +33,7 @@ public class AnalyzersOptionsStorage
         // ignored.
         if (!_projectsOptions.ContainsKey(assemblyName))
         {
-            _projectsOptions.Add(assemblyName, options);
+            _projectsOptions.TryAdd(assemblyName, options);
         }
     }
     

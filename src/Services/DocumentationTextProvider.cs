@@ -132,10 +132,10 @@ namespace Norrador.Core.Analyzers.Services
         public void SetParentType(BaseTypeDeclarationSyntax parentType)
         {
             // Cleared first so a null parent or a type without summaries leaves no entries from
-            // the previous type.
+            // the previous type. Only the type's own properties count, not those of nested types.
             _propertiesDocumentationsDictionary.Clear();
 
-            var dictionary = parentType?.DescendantNodes()
+            var dictionary = parentType?.ChildNodes()
                 .OfType<PropertyDeclarationSyntax>()
                 .Select(x => new { Name = x.Identifier.ValueText.ToUpper(), Summary = GetNodeSummary(x) })
                 .Where(x => !string.IsNullOrWhiteSpace(x.Summary))

@@ -47,7 +47,7 @@ namespace Norrador.Core.Analyzers.Services
 			// Matches on the simple identifier only, so a nested or partial type with the same
 			// name anywhere in the unit is picked up by whichever declaration comes first.
 			var typeDeclaration = unit.DescendantNodes().OfType<BaseTypeDeclarationSyntax>().FirstOrDefault(x => x.Identifier.ValueText.Equals(_typeName));
-			var constructor = typeDeclaration?.FindDown<ConstructorDeclarationSyntax>();
+			var constructor = typeDeclaration?.ChildNodes().OfType<ConstructorDeclarationSyntax>().FirstOrDefault();
 			if (constructor == null)
 			{
 				return unit;
@@ -62,7 +62,7 @@ namespace Norrador.Core.Analyzers.Services
 		{
 			var typeDeclaration =
 				unit.DescendantNodes().OfType<BaseTypeDeclarationSyntax>().FirstOrDefault(x => x.Identifier.ValueText.Equals(_typeName));
-			var constructors = typeDeclaration?.DescendantNodes().OfType<ConstructorDeclarationSyntax>().ToList();
+			var constructors = typeDeclaration?.ChildNodes().OfType<ConstructorDeclarationSyntax>().ToList();
 			// An empty list and a missing type both go to AddConstructor.
 			return constructors == null || !constructors.Any() ? AddConstructor(unit, typeDeclaration) : AddConstructorParameter(unit, constructors);
 		}
@@ -74,16 +74,17 @@ namespace Norrador.Core.Analyzers.Services
 			// The parameter name is the field name with every underscore removed, for example
 			// "_client" gives "client".
 			var constructor = SyntaxFactoryHelper.Constructor(typeDeclaration.Identifier.ValueText, _objectName.Replace("_", string.Empty), _objectTypeName, _objectName);
-			var methodDeclarations = typeDeclaration.DescendantNodes().OfType<MethodDeclarationSyntax>().ToList();
-			// A new constructor goes above the first method. With no methods it goes after the
-			// last field or property. With neither, the unit is returned unchanged, and
-			// AddPrivateReadonlyField then finds no constructor either.
+			var methodDeclarations = typeDeclaration.ChildNodes().OfType<MethodDeclarationSyntax>().ToList();
+			// A new constructor goes above the type's own first method. With no methods it goes
+			// after its last field or property; members of nested types are not counted. With
+			// neither, the unit is returned unchanged, and AddPrivateReadonlyField then finds no
+			// constructor either.
 			if (methodDeclarations.Any())
 			{
 				return (unit.InsertNodesBefore(methodDeclarations.First(), new[] { constructor }) as CompilationUnitSyntax)!;
 			}
 
-			var descendants = typeDeclaration.DescendantNodes().Where(x => x is FieldDeclarationSyntax || x is PropertyDeclarationSyntax).ToList();
+			var descendants = typeDeclaration.ChildNodes().Where(x => x is FieldDeclarationSyntax || x is PropertyDeclarationSyntax).ToList();
 			return descendants.Any() ? (unit.InsertNodesAfter(descendants.Last(), new[] { constructor }) as CompilationUnitSyntax)! : unit;
 		}
 

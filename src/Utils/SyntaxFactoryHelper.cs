@@ -736,10 +736,10 @@ namespace Norrador.Core.Analyzers.Utils
         [NotNull]
         public static InvocationExpressionSyntax CreateSimpleInvocation([CanBeNull] this ExpressionSyntax instance, string methodName)
         {
-            // The instance may be null, as marked, and is passed on as the receiver expression
-            // unchanged.
-            return SyntaxFactory.InvocationExpression(
-                SyntaxFactory.MemberAccessExpression(SyntaxKind.SimpleMemberAccessExpression, instance, SyntaxFactory.IdentifierName(methodName)));
+            // The instance may be null, as marked; the method is then called without a receiver.
+            return SyntaxFactory.InvocationExpression(instance is null
+                ? SyntaxFactory.IdentifierName(methodName)
+                : SyntaxFactory.MemberAccessExpression(SyntaxKind.SimpleMemberAccessExpression, instance, SyntaxFactory.IdentifierName(methodName)));
         }
 
         [NotNull]

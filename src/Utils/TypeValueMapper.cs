@@ -76,12 +76,12 @@ public static class TypeValueMapper
     /// <param name="typeSymbol">Символ типа</param>
     private static ExpressionSyntax GetDefaultEnumValue(INamespaceOrTypeSymbol typeSymbol)
     {
-        // Prefers a named member equal to zero, the runtime default of any enum; Convert.ToInt64
-        // lets every underlying type compare, though a ulong above long.MaxValue would throw.
+        // Prefers a named member equal to zero, the runtime default of any enum; Convert.ToDecimal
+        // lets every underlying type compare, a ulong above long.MaxValue included.
         var selectedEnumMemberSymbol = typeSymbol
             .GetMembers()
             .FirstOrDefault(m => m is IFieldSymbol { HasConstantValue: true } enumFieldSymbol &&
-                                 Convert.ToInt64(enumFieldSymbol.ConstantValue) == 0);
+                                 Convert.ToDecimal(enumFieldSymbol.ConstantValue) == 0);
 
         if (selectedEnumMemberSymbol != null)
         {

@@ -28,12 +28,21 @@ public static class AnalyzerRunner
     private static readonly CSharpParseOptions ParseOptions =
         new(LanguageVersion.CSharp12, DocumentationMode.Parse);
 
-    public static async Task<Diagnostic[]> DiagnosticsAsync<TAnalyzer>(string source, string? options = null)
-        where TAnalyzer : DiagnosticAnalyzer, new()
+    public static Task<Diagnostic[]> DiagnosticsAsync<TAnalyzer>(string source, string? options = null,
+        string? otherFile = null)
+        where TAnalyzer : DiagnosticAnalyzer, new() =>
+        DiagnosticsAsync(new TAnalyzer(), source, options, otherFile);
+
+    /// <summary>
+    /// Runs the given analyzer instance, so one instance can see several compilations; the
+    /// optional other file is a second document of the same project.
+    /// </summary>
+    public static async Task<Diagnostic[]> DiagnosticsAsync(DiagnosticAnalyzer analyzer, string source,
+        string? options = null, string? otherFile = null)
     {
-        var (workspace, document) = CreateDocument(source);
+        var (workspace, document) = CreateDocument(source, otherFile);
         using (workspace)
-            return await DiagnosticsAsync(new TAnalyzer(), document, options);
+            return await DiagnosticsAsync(analyzer, document, options);
     }
 
     /// <summary>
@@ -48,14 +57,14 @@ public static class AnalyzerRunner
 
     /// <summary>
     /// Applies the code action with the given index that the fix registers for the first diagnostic
-    /// with the given id, and returns the document's new text.
+    /// with the given id, and returns the document's new text, followed by the other file's.
     /// </summary>
     public static async Task<string> FixAsync<TAnalyzer, TCodeFix>(string source, string diagnosticId,
-        int actionIndex = 0, string? options = null)
+        int actionIndex = 0, string? options = null, string? otherFile = null)
         where TAnalyzer : DiagnosticAnalyzer, new()
         where TCodeFix : CodeFixProvider
     {
-        var (workspace, document) = CreateDocument(source);
+        var (workspace, document) = CreateDocument(source, otherFile);
         using (workspace)
         {
             var diagnostic = (await DiagnosticsAsync(new TAnalyzer(), document, options))
@@ -68,8 +77,9 @@ public static class AnalyzerRunner
 
             var operations = await actions[actionIndex].GetOperationsAsync(CancellationToken.None);
             var solution = operations.OfType<ApplyChangesOperation>().Single().ChangedSolution;
-            var text = await solution.GetDocument(document.Id)!.GetTextAsync();
-            return text.ToString().Replace("\r\n", "\n");
+            var texts = await Task.WhenAll(solution.GetProject(document.Project.Id)!.Documents
+                .Select(x => x.GetTextAsync()));
+            return string.Join("\n", texts.Select(x => x.ToString())).Replace("\r\n", "\n");
         }
     }
 
@@ -88,7 +98,7 @@ public static class AnalyzerRunner
         return diagnostics.OrderBy(x => x.Location.SourceSpan.Start).ToArray();
     }
 
-    private static (AdhocWorkspace, Document) CreateDocument(string source)
+    private static (AdhocWorkspace, Document) CreateDocument(string source, string? otherFile = null)
     {
         var workspace = new AdhocWorkspace();
         // Options are stored per assembly name for the whole process, so every snippet gets its own.
@@ -98,6 +108,9 @@ public static class AnalyzerRunner
             compilationOptions: new CSharpCompilationOptions(OutputKind.DynamicallyLinkedLibrary),
             parseOptions: ParseOptions, metadataReferences: References));
         var document = workspace.AddDocument(project.Id, "Snippet.cs", SourceText.From(source));
+        if (otherFile is not null)
+            document = workspace.AddDocument(project.Id, "Other.cs", SourceText.From(otherFile)).Project
+                .GetDocument(document.Id)!;
         return (workspace, document);
     }
 

@@ -47,11 +47,16 @@ public class ControllersTests
 
         var diagnostics = await AnalyzerRunner.DiagnosticsAsync<ControllerEndpointsAttributesAnalyzer>(source);
         var fixedSource = await AnalyzerRunner.FixAsync<ControllerEndpointsAttributesAnalyzer, ControllerEndpointsAttributesCodeFix>(source, "NORRADOR06003");
+        // The controller's own base controller is declared in another file.
+        var derived = await AnalyzerRunner.DiagnosticsAsync<ControllerEndpointsAttributesAnalyzer>(
+            "namespace App { public class OrdersController : AppController { public int List() => 1; } }",
+            otherFile: "namespace App { public abstract class AppController : Microsoft.AspNetCore.Mvc.ControllerBase { } }" + Stubs);
 
         Assert.Equal(new[] { "NORRADOR06001", "NORRADOR06002", "NORRADOR06003", "NORRADOR06004" },
             diagnostics.Select(x => x.Id).Order());
         Assert.All(diagnostics, x => Assert.Equal(Microsoft.CodeAnalysis.DiagnosticSeverity.Error, x.Severity));
         Assert.Contains("[HttpPut]", fixedSource);
+        Assert.Equal(4, derived.Length);
     }
 
     [Fact]

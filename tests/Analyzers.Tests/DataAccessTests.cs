@@ -187,13 +187,26 @@ public class DataAccessTests
                 public class NorradorMemoryCache { public NorradorMemoryCache(IMemoryCache cache) { } }
             """);
 
+        // The field is declared in the other part of a partial class, in another file.
+        var partialSource = source.Replace("public class Cached", "public partial class Cached")
+            .Replace("        private readonly IMemoryCache _cache;\n", "");
+        const string otherPart = """
+            namespace App
+            {
+                public partial class Cached { private readonly Microsoft.Extensions.Caching.Memory.IMemoryCache _cache; }
+            }
+            """;
+
         var flagged = await AnalyzerRunner.DiagnosticsAsync<MemoryCacheAnalyzer>(source);
         var fixedSource = await AnalyzerRunner.FixAsync<MemoryCacheAnalyzer, MemoryCacheCodeFix>(source, "NORRADOR15005");
+        var fixedParts = await AnalyzerRunner.FixAsync<MemoryCacheAnalyzer, MemoryCacheCodeFix>(partialSource, "NORRADOR15005",
+            otherFile: otherPart);
 
         Assert.Single(flagged);
         Assert.Contains("private readonly INorradorMemoryCache _cache;", fixedSource);
         Assert.Contains("public Cached(INorradorMemoryCache cache)", fixedSource);
         Assert.Contains("_cache.Set(\"k\", 1, TODO);", fixedSource);
         Assert.Contains("using Norrador.Core.MemoryCache;", fixedSource);
+        Assert.Contains("public partial class Cached { private readonly INorradorMemoryCache _cache; }", fixedParts);
     }
 }

@@ -141,6 +141,8 @@ public class PredicateBuilderTests
     public async Task NestedQueryableFilter_IsRewrittenInItsBlock_AndTheFactoryInjected()
     {
         var source = Repository("""
+            private class Cache { public void Reset() { } }
+
             public int Count(int id)
             {
                 if (id > 0)
@@ -157,6 +159,7 @@ public class PredicateBuilderTests
         Assert.Contains("var predicate = _predicateFactory.Create<User>().And(x => x.Age > id);", fixedSource);
         Assert.Contains("_users.Where(predicate.Build()).Count()", fixedSource);
         Assert.Contains("INorradorPredicateBuilderFactory _predicateFactory", fixedSource);
+        Assert.Contains("private class Cache { public void Reset() { } }", fixedSource);
     }
 
     [Fact]

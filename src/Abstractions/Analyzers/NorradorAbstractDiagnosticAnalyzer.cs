@@ -89,7 +89,7 @@ public abstract class NorradorAbstractDiagnosticAnalyzer : DiagnosticAnalyzer
     /// </summary>
     /// <param name="context">Контекст компиляции.</param>
     [UsedImplicitly]
-    protected virtual void AnalyzeStartCompilation(CompilationAnalysisContext context)
+    protected virtual void AnalyzeStartCompilation(CompilationStartAnalysisContext context)
     {
     }
 
@@ -152,10 +152,10 @@ public abstract class NorradorAbstractDiagnosticAnalyzer : DiagnosticAnalyzer
         TestPackages.Any(package => TypeExistInCompilation(compilation, package));
 
     private void RegisterCompilationAction(AnalysisContext context) =>
-        context.RegisterCompilationAction(compilationContext =>
+        context.RegisterCompilationStartAction(compilationContext =>
         {
-            // This runs once per compilation, independent of the syntax start action, so it is
-            // gated by the same project-kind check separately.
+            // This runs once per compilation before any syntax node action, independent of the
+            // syntax start action, so it is gated by the same project-kind check separately.
             if (!CompilationIsSuppressed(compilationContext.Compilation))
             {
                 AnalyzeStartCompilation(compilationContext);

@@ -103,10 +103,11 @@ namespace Norrador.Core.Analyzers.Abstractions.CodeActions
                             .FindNode(x.Location.SourceSpan, getInnermostNodeForTie: false,
                                 findInsideTrivia: false))));
 
-            // Declarations belong to the action's own document and merge into the same group as
-            // usages found there, so each document gets exactly one change model.
+            // Declarations belong to the document of their own tree, which for a partial class can
+            // be another file, and merge into the same group as usages found there, so each
+            // document gets exactly one change model.
             var models = await usages
-                .Concat(declarations.Select(x => (Document, Node: x)))
+                .Concat(declarations.Select(x => (Document: Solution.GetDocument(x?.SyntaxTree) ?? Document, Node: x)))
                 .Where(x => x.Node != null)
                 .GroupBy(x => x.Document)
                 .ToDictionary(x => x.Key, x => x.Select(n => n.Node).ToList())

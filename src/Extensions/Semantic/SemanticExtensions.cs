@@ -205,8 +205,9 @@ namespace Norrador.Core.Analyzers.Extensions.Semantic
 
             var typeSymbol2 = semanticModel.GetTypeSymbolForType(type);
             // The metadata lookup always yields the generic definition, so a mismatch in
-            // genericness settles the answer before the symbol comparison.
-            if (typeSymbol is INamedTypeSymbol named && named.IsGenericType != typeSymbol2.IsGenericType)
+            // genericness settles the answer before the symbol comparison; a type the compilation
+            // lacks matches nothing.
+            if (typeSymbol is INamedTypeSymbol named && named.IsGenericType != typeSymbol2?.IsGenericType)
                 return false; //int vs List<int>
 
             return SymbolEqualityComparer.Default.Equals(typeSymbol2, typeSymbol);

@@ -589,11 +589,15 @@ public static class SyntaxExtensions
             return false;
         }
 
-        // Recursion follows the base type only when it is declared in source. For metadata types
-        // the syntax is null, and the recursive call returns false, which ends the walk.
+        // Recursion follows the base type only when it is declared in source, with the model of
+        // the tree that declares it. For metadata types the syntax is null, and the recursive call
+        // returns false, which ends the walk.
         SyntaxNode? baseTypeSyntax = baseType.DeclaringSyntaxReferences.FirstOrDefault()
             ?.GetSyntax(cancellationToken);
-        return controllerTypeNames.Contains(baseType.Name) || baseTypeSyntax.IsController(semanticModel, cancellationToken);
+        var baseTypeModel = baseTypeSyntax is null || baseTypeSyntax.SyntaxTree == semanticModel.SyntaxTree
+            ? semanticModel
+            : semanticModel.Compilation.GetSemanticModel(baseTypeSyntax.SyntaxTree);
+        return controllerTypeNames.Contains(baseType.Name) || baseTypeSyntax.IsController(baseTypeModel, cancellationToken);
     }
 
     /// <summary>
@@ -679,7 +683,8 @@ public static class SyntaxExtensions
                 x.IsKind(SyntaxKind.SimpleAssignmentExpression) &&
                 x.Right.ToString()
                     .Equals(parameter.Identifier.ValueText, StringComparison.Ordinal))
-            .Select(x => x.Left as IdentifierNameSyntax)
+            .Select(x => x.Left)
+            .OfType<IdentifierNameSyntax>()
             .FirstOrDefault();
 
         if (identifier is null)

@@ -26,9 +26,10 @@ namespace Norrador.Core.Analyzers.Models.Options
         public ConcurrentDictionary<string, string> PropertiesDocumentations { get; set; } = new ConcurrentDictionary<string, string>(StringComparer.OrdinalIgnoreCase);
        
         /// <summary>
-        /// This comparer applies only to the initial instance; a dictionary read from JSON replaces
-        /// it.
+        /// Deserializing replaces the initializer's dictionary, so the converter restores
+        /// case-insensitive keys.
         /// </summary>
+        [JsonConverter(typeof(CaseInsensitiveConcurrentDictionaryConverter<string>))]
         public ConcurrentDictionary<string, string> MethodsDocumentations { get; set; } = new ConcurrentDictionary<string, string>(StringComparer.OrdinalIgnoreCase);
         
         [JsonConverter(typeof(CaseInsensitiveConcurrentDictionaryConverter<string>))]
