@@ -119,7 +119,7 @@ public class AsyncTests
     public async Task AsyncIteratorToken_GetsEnumeratorCancellation()
     {
         var source = Code("""
-                    public async IAsyncEnumerable<int> StreamAsync(CancellationToken ct) { yield return 1; }
+                    public async IAsyncEnumerable<int> StreamAsync([System.ComponentModel.Description("t")] CancellationToken ct) { yield return 1; }
                     public async IAsyncEnumerable<int> MarkedAsync([EnumeratorCancellation] CancellationToken ct) { yield return 1; }
             """).Replace("using System.Runtime.CompilerServices;\n", "");
 
@@ -127,7 +127,7 @@ public class AsyncTests
         var fixedSource = await AnalyzerRunner.FixAsync<AsyncEnumerableCancellationTokenParameterAnalyzer, AddCancellationTokenParameterAttributeCodeFix>(source, "NORRADOR04004");
 
         Assert.Single(flagged);
-        Assert.Contains("StreamAsync([EnumeratorCancellation] CancellationToken ct)", fixedSource);
+        Assert.Contains("StreamAsync([System.ComponentModel.Description(\"t\")][EnumeratorCancellation] CancellationToken ct)", fixedSource);
         Assert.Contains("using System.Runtime.CompilerServices;", fixedSource);
     }
 }

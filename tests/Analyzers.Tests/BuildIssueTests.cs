@@ -12,8 +12,11 @@ public class BuildIssueTests
     {
         var diagnostics = await AnalyzerRunner.DiagnosticsAsync<IdentifierCyrillicCharactersAnalyzer>(
             "class C { public void Кириллица() { var имя = 1; } public void Latin() { var name = 1; } }");
+        var nested = await AnalyzerRunner.DiagnosticsAsync<IdentifierCyrillicCharactersAnalyzer>(
+            "class C { class Вложенный { int поле; } }");
 
         Assert.Equal(new[] { "NORRADOR03002", "NORRADOR03002" }, diagnostics.Select(x => x.Id));
+        Assert.Equal(2, nested.Length);
     }
 
     [Fact]

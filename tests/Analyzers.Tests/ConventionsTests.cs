@@ -151,9 +151,11 @@ public class ConventionsTests
     {
         const string testProject = "namespace Xunit { public class FactAttribute : System.Attribute { } }";
 
-        var diagnostics = await AnalyzerRunner.DiagnosticsAsync<CodeCoverageAssemblyAnalyzer>(testProject);
-        var excluded = await AnalyzerRunner.DiagnosticsAsync<CodeCoverageAssemblyAnalyzer>(
+        // One analyzer instance sees both projects, as in a build of a solution.
+        var analyzer = new CodeCoverageAssemblyAnalyzer();
+        var excluded = await AnalyzerRunner.DiagnosticsAsync(analyzer,
             "using System.Diagnostics.CodeAnalysis;\n[assembly: ExcludeFromCodeCoverage]\n" + testProject);
+        var diagnostics = await AnalyzerRunner.DiagnosticsAsync(analyzer, testProject);
 
         Assert.Equal("NORRADOR14002", Assert.Single(diagnostics).Id);
         Assert.Empty(excluded);

@@ -5,7 +5,6 @@ namespace Norrador.Core.Analyzers.Tests;
 
 public class DomainModelTests
 {
-    // The model comes first: the fixes document the method they add in the file's first type.
     private static string Model(string members, string name = "Book") => $$"""
         using System.Collections.Generic;
         using Norrador.Core.BaseDomainModels.Interfaces;
@@ -37,13 +36,20 @@ public class DomainModelTests
                     public string Title { get; private set; }
             """);
 
+        var withNestedType = Model("""
+                    public string Title { get; private set; }
+                    public class Page { public int Number { get; set; } }
+            """);
+
         var flagged = await AnalyzerRunner.DiagnosticsAsync<DomainModelConstructorExistsAnalyzer>(source);
         var fixedSource = await AnalyzerRunner.FixAsync<DomainModelConstructorExistsAnalyzer, DomainModelConstructorExistsCodeFix>(source, "NORRADOR07001");
+        var fixedWithNestedType = await AnalyzerRunner.FixAsync<DomainModelConstructorExistsAnalyzer, DomainModelConstructorExistsCodeFix>(withNestedType, "NORRADOR07001");
 
         Assert.Single(flagged);
         Assert.Empty(await AnalyzerRunner.DiagnosticsAsync<DomainModelConstructorExistsAnalyzer>(harmless));
         Assert.Contains("private Book(string title, int count)", fixedSource);
         Assert.True(fixedSource.IndexOf("private Book(", StringComparison.Ordinal) < fixedSource.IndexOf("public string Title", StringComparison.Ordinal));
+        Assert.Contains("private Book(string title)", fixedWithNestedType);
     }
 
     [Fact]
@@ -102,12 +108,25 @@ public class DomainModelTests
         var fixedSource = await AnalyzerRunner.FixAsync<DomainModelsPropertyInitializerAnalyzer, DomainModelPropertyInitializerCodeFix>(source, "NORRADOR07004");
         var fixedList = await AnalyzerRunner.FixAsync<DomainModelsPropertyInitializerAnalyzer, DomainModelPropertyInitializerCodeFix>(
             source.Replace("public string Title { get; private set; }", "public string Title { get; set; }"), "NORRADOR07004");
+        // A nested type comes last and documents a property of the same name.
+        var fixedWithNestedType = await AnalyzerRunner.FixAsync<DomainModelsPropertyInitializerAnalyzer, DomainModelPropertyInitializerCodeFix>(Model("""
+                    private Book(string title) { Title = title; }
+                    /// <summary>Название.</summary>
+                    public string Title { get; private set; }
+                    public class Page
+                    {
+                        /// <summary>Заголовок.</summary>
+                        public string Title { get; set; }
+                    }
+            """), "NORRADOR07004");
 
         Assert.Equal(new[] { "public string Title { get; private set; }", "public List<Tag> Tags { get; private set; }" }, flagged);
         Assert.Empty(await AnalyzerRunner.DiagnosticsAsync<DomainModelsPropertyInitializerAnalyzer>(harmless));
         Assert.Contains("public void SetTitle(string title) => Title = title;", fixedSource);
         Assert.Contains("/// <summary>", fixedSource.Split("public void SetTitle")[0].Split("List<Tag> Tags")[1]);
         Assert.Contains("public void AddTag(Tag tag) => Tags.Add(tag);", fixedList);
+        Assert.Contains("public string Title { get; set; }\n        }", fixedWithNestedType);
+        Assert.Contains("<param name=\"title\">Название.</param>", fixedWithNestedType);
     }
 
     [Fact]

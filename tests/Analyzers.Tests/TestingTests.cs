@@ -147,13 +147,15 @@ public class TestingTests
         var source = Tests("""
                     [Fact(DisplayName = "")] public void GetUser_ReturnsNull_Async() { }
                     [Fact(DisplayName = "Тест")] public void B() { }
+                    [Fact(Skip = "причина", DisplayName = "")] public void Skipped() { }
             """);
 
         var flagged = await AnalyzerRunner.DiagnosticsAsync<DisplayNameAttributeAnalyzer>(source);
         var fixedSource = await AnalyzerRunner.FixAsync<DisplayNameAttributeAnalyzer, AddXunitAttributeArgumentDescriptionCodeFix>(source, "NORRADOR12003");
 
-        Assert.Single(flagged);
+        Assert.Equal(2, flagged.Length);
         Assert.Contains("[Fact(DisplayName = \"Get user returns null\")]", fixedSource);
+        Assert.Contains("[Fact(Skip = \"причина\", DisplayName = \"Skipped\")]", fixedSource);
     }
 
     [Fact]

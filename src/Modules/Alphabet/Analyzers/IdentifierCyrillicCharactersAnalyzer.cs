@@ -27,8 +27,9 @@ namespace Norrador.Core.Analyzers.Modules.Alphabet.Analyzers
             var baseTypeDeclaration = (BaseTypeDeclarationSyntax)context.Node;
 
             // All identifier tokens below the type are checked, including members and references,
-            // and at most one diagnostic is produced per token.
-            var locations = baseTypeDeclaration.DescendantTokens()
+            // and at most one diagnostic is produced per token. Nested types are analyzed on their
+            // own, so their tokens are skipped here.
+            var locations = baseTypeDeclaration.DescendantTokens(x => x == baseTypeDeclaration || !SyntaxKinds.Contains(x.Kind()))
                 .Where(t => t.IsKind(SyntaxKind.IdentifierToken))
                 .Select(GetCyrillicLocation)
                 .Where(x => x is not null);

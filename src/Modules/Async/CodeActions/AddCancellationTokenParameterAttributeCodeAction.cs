@@ -28,8 +28,8 @@ namespace Norrador.Core.Analyzers.Modules.Async.CodeActions
 
         protected override async Task<Document?> GetChangedDocumentAsync(CancellationToken cancellationToken)
         {
-            // Replaces any existing attribute lists on the parameter with a single
-            // EnumeratorCancellation list.
+            // Adds an EnumeratorCancellation list after any attribute lists the parameter already
+            // has.
             var parameterWithAttribute = GetParameterWithAttribute(_parameter);
             var newDocument = await _document.ReplaceNode(_parameter, parameterWithAttribute, cancellationToken)
                 .ConfigureAwait(false);
@@ -46,10 +46,10 @@ namespace Norrador.Core.Analyzers.Modules.Async.CodeActions
         /// EnumeratorCancellationAttribute.
         /// </summary>
         private ParameterSyntax GetParameterWithAttribute(ParameterSyntax parameter) =>
-            parameter.WithAttributeLists(SyntaxFactory.SingletonList(
+            parameter.AddAttributeLists(
                 SyntaxFactory.AttributeList(
                     SyntaxFactory.SingletonSeparatedList(
                         SyntaxFactory.Attribute(SyntaxFactory.IdentifierName(
-                            EnumeratorCancellationAttributeName))))));
+                            EnumeratorCancellationAttributeName)))));
     }
 }

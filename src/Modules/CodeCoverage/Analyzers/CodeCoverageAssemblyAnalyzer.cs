@@ -19,7 +19,8 @@ namespace Norrador.Core.Analyzers.Modules.CodeCoverage.Analyzers
         private readonly ISyntaxNodesParser _parser = new CodeCoverageAssemblyParser();
 
         /// <summary>
-        /// Any compilation unit can set this flag. Once it is true, later units are not parsed.
+        /// Any compilation unit can set this flag. Once it is true, later units are not parsed; it
+        /// is cleared when the next compilation starts.
         /// </summary>
         private bool _attributeWasFound;
 
@@ -32,6 +33,9 @@ namespace Norrador.Core.Analyzers.Modules.CodeCoverage.Analyzers
         /// Only test projects are checked.
         /// </summary>
         protected override AnalyzingProjectsKinds ProjectsKinds => AnalyzingProjectsKinds.OnlyTestsProjects;
+
+        protected override void AnalyzeStartCompilation(CompilationStartAnalysisContext context) =>
+            _attributeWasFound = false;
 
         protected override void AnalyzeSyntax(SyntaxNodeAnalysisContext context)
         {

@@ -27,8 +27,10 @@ namespace Norrador.Core.Analyzers.Modules.CodeCoverage.Parsers
             if (node is not CompilationUnitSyntax compilationUnitSyntax)
                 return false;
 
+            // The attribute is matched by the type it binds to, so a qualified name or the
+            // Attribute suffix counts as well.
             var assemblyAttase = compilationUnitSyntax.AttributeLists
-                .FirstOrDefault(x => x.Attributes.Any(a => a.Name.IsEquivalentTo(SyntaxFactory.ParseName(AttributeName))));
+                .FirstOrDefault(x => x.Attributes.Any(a => semanticModel.GetSymbolInfo(a, cancellationToken).Symbol?.ContainingType.Name == AttributeName + "Attribute"));
             // Only the first attribute list naming the attribute is examined. A list without a
             // target never counts.
             if (assemblyAttase?.Target is null)

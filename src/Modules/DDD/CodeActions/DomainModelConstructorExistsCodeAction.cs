@@ -39,9 +39,9 @@ namespace Norrador.Core.Analyzers.Modules.DDD.CodeActions
             // the same tree as the stored type node.
             var unit = await _document.GetCompilationUnit(cancellationToken).ConfigureAwait(false);
 
-            // Every property below the type is collected, including those of nested types, and
-            // each becomes a constructor parameter in declaration order.
-            var properties = _domainModel.DescendantNodes().OfType<PropertyDeclarationSyntax>().ToList();
+            // Every property of the type itself, not of its nested types, becomes a constructor
+            // parameter in declaration order.
+            var properties = _domainModel.Members.OfType<PropertyDeclarationSyntax>().ToList();
             if (!properties.Any())
             {
                 // With no properties there is nothing to build the constructor from, so the

@@ -60,9 +60,8 @@ namespace Norrador.Core.Analyzers.Modules.DDD.CodeActions
             // the new method.
             _documentationProvider.SetParentType(_property.FindFirstParent<BaseTypeDeclarationSyntax>());
 
-            // The new method is placed after the last member found below the type, which may sit
-            // inside a nested type.
-            var lastNode = typeDeclaration.DescendantNodes().OfType<MemberDeclarationSyntax>().Last();
+            // The new method is placed after the type's own last member.
+            var lastNode = typeDeclaration.Members.Last();
 
             var semanticModel = await _document.GetSemanticModelAsync(cancellationToken).ConfigureAwait(false);
             var typeSymbol = _property.GetSymbol<IPropertySymbol>(semanticModel, cancellationToken)
@@ -128,9 +127,11 @@ namespace Norrador.Core.Analyzers.Modules.DDD.CodeActions
                 return document;
             }
 
-            // The method is looked up in the first type of the file by exact name, so when several
-            // types in the file share this method name the first match gets the docs.
-            var typeDeclaration = unit.DescendantNodes().OfType<TypeDeclarationSyntax>().FirstOrDefault();
+            // The property's type is found again by name in the new tree, and the method in it by
+            // exact name.
+            var typeName = _property.FindFirstParent<TypeDeclarationSyntax>()?.Identifier.ValueText;
+            var typeDeclaration = unit.DescendantNodes().OfType<TypeDeclarationSyntax>()
+                .FirstOrDefault(x => x.Identifier.ValueText.Equals(typeName, StringComparison.Ordinal));
             var oldMethod = typeDeclaration?
                 .DescendantNodes().OfType<MethodDeclarationSyntax>()
                 .FirstOrDefault(x => x.Identifier.ValueText.Equals(methodName, StringComparison.Ordinal));

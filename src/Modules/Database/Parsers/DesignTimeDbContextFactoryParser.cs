@@ -27,7 +27,7 @@ public class DesignTimeDbContextFactoryParser : ISyntaxNodesParser
 		}
 		
 		// DescendantNodes can reach parameters of lambdas inside the constructor body;
-		// IsDesiredNode accepts them as well, since they have the same constructor as parent.
+		// IsDesiredNode rejects them, since only the constructor's own parameters count.
 		return constructorDeclarationSyntax.
 												DescendantNodes().
 												OfType<ParameterSyntax>().
@@ -42,7 +42,9 @@ public class DesignTimeDbContextFactoryParser : ISyntaxNodesParser
 			return false;
 		}
 
-		var constructorParent = parameterSyntax.FindFirstParent<ConstructorDeclarationSyntax>();
+		// The parameter, its list and the constructor: a lambda or local function parameter has
+		// another parent within these three levels.
+		var constructorParent = parameterSyntax.FindFirstParent<ConstructorDeclarationSyntax>(3);
 		if (constructorParent == null)
 		{
 			return false;

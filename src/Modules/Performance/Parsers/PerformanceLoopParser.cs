@@ -29,8 +29,8 @@ namespace Norrador.Core.Analyzers.Modules.Performance.Parsers
             if (!(node is MethodDeclarationSyntax methodDeclarationSyntax) || methodDeclarationSyntax.Body is null)
                 return Enumerable.Empty<Location>();
 
-            // Nested loops are each collected, so a call in an inner loop can be reported more
-            // than once, once per enclosing loop block.
+            // Nested loops are each collected; a call in an inner loop is reported once, however
+            // many loop blocks enclose it.
             var loops = methodDeclarationSyntax.Body.DescendantNodes()
                                                .Where(NodeIsLoop)
                                                .Select(GetLoopBlock)
@@ -42,7 +42,7 @@ namespace Norrador.Core.Analyzers.Modules.Performance.Parsers
 
             // Loops whose body is a single statement without braces give no block and are dropped,
             // so calls in them are never reported.
-            var nodes = loops.SelectMany(x => x.DescendantNodes());
+            var nodes = loops.SelectMany(x => x.DescendantNodes()).Distinct();
 
             return nodes.OfType<InvocationExpressionSyntax>()
                         .Where(x => IsExpectedIdentifier(x.GetInvocationIdentifier(), semanticModel, cancellationToken))

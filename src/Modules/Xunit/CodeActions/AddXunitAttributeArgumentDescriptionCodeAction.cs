@@ -76,11 +76,12 @@ namespace Norrador.Core.Analyzers.Modules.Xunit.CodeActions
                                                               SyntaxKind.StringLiteralExpression,
                                                               SyntaxFactory.Literal(GetAttributeDescription(methodName))))
                                          .WithNameEquals(SyntaxFactory.NameEquals(SyntaxFactory.IdentifierName(ArgumentName)));
-            // The whole argument list is replaced, so any existing arguments such as Skip are
-            // dropped and only DisplayName remains.
-            var changedAttribute = originalAttribute.WithArgumentList(
-                                                        SyntaxFactory.AttributeArgumentList()
-                                                                     .AddArguments(attribute));
+            // Only the empty DisplayName argument is replaced, so other arguments such as Skip
+            // stay as they are.
+            var changedAttribute = originalAttribute.ReplaceNode(
+                                                        originalAttribute.ArgumentList!.Arguments
+                                                                         .First(x => x.NameEquals?.Name.ToString() == ArgumentName),
+                                                        attribute);
             return changedAttribute;
         }
 

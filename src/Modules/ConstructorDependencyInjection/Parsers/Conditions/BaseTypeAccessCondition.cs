@@ -41,12 +41,12 @@ namespace Norrador.Core.Analyzers.Modules.ConstructorDependencyInjection.Parsers
 
         private bool DeclaredInParents(ExpressionSyntax expression)
         {
-            // Member access checks the accessed name; with conditional access only a plain name is
-            // considered, and anything else fails.
+            // Member access checks the accessed name; conditional access checks the first member
+            // bound after the "?", and anything else fails.
             var identifierNode = expression switch
             {
                 MemberAccessExpressionSyntax m => m.Name,
-                ConditionalAccessExpressionSyntax c => c.Expression as SimpleNameSyntax,
+                ConditionalAccessExpressionSyntax c => c.WhenNotNull.DescendantNodesAndSelf().OfType<MemberBindingExpressionSyntax>().FirstOrDefault()?.Name,
                 _ => null,
             };
             if (identifierNode == null)

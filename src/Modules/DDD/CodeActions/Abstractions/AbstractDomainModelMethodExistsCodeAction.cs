@@ -45,9 +45,9 @@ namespace Norrador.Core.Analyzers.Modules.DDD.CodeActions.Abstractions
                 .FirstOrDefault(x => x.Identifier.ValueText.Equals(_domainModel.Identifier.ValueText));
             if (constructor is null)
                 return _document;
-            // The method goes after the last property, or after the constructor when the model has
-            // no properties.
-            var lastNode = _domainModel.DescendantNodes()
+            // The method goes after the model's own last property, or after the constructor when
+            // the model has no properties.
+            var lastNode = _domainModel.Members
                 .OfType<PropertyDeclarationSyntax>()
                 .LastOrDefault()
                 ?? (SyntaxNode)constructor;

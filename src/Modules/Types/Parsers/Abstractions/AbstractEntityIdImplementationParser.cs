@@ -48,7 +48,7 @@ namespace Norrador.Core.Analyzers.Modules.Types.Parsers.Abstractions
                 allBaseTypes.Any(x => x.Name.Equals(ShouldInheritFrom, StringComparison.Ordinal)))
                 return false;
 
-            var propertyNames = typeDeclaration.DescendantNodes().OfType<PropertyDeclarationSyntax>()
+            var propertyNames = typeDeclaration.Members.OfType<PropertyDeclarationSyntax>()
                 .Select(x => x.Identifier.ValueText);
 
             return ExistsPropertyNames.All(x => propertyNames.Contains(x)) && 
