@@ -125,6 +125,7 @@ public class EnumerablesTests
             IEnumerable<int> R1() { return null; }
             string[] R2() { return null; }
             List<int> R3() { return null; }
+            IEnumerable<int> R4() { string Name() { return null; } return new int[0]; }
             """);
 
         var flagged = await AnalyzerRunner.FlaggedLinesAsync<EnumerableReturnNullAnalyzer>(source);

@@ -62,8 +62,8 @@ namespace Norrador.Core.Analyzers.Modules.Enumerables.CodeActions
             // меняем текущий метод на новый в документе
             var document = await _document.ReplaceNode(method, changedMethod, cancellationToken).ConfigureAwait(false);
 
-            // добавляем последний необходимый using
-            return await document.AddUsingsIfNotExist(cancellationToken, "System.Linq").ConfigureAwait(false);
+            // добавляем последние необходимые using: System для Array, System.Linq для Enumerable
+            return await document.AddUsingsIfNotExist(cancellationToken, "System", "System.Linq").ConfigureAwait(false);
         }
 
         private static MethodDeclarationSyntax AddReturnAttribute(MethodDeclarationSyntax method)

@@ -94,17 +94,17 @@ namespace Norrador.Core.Analyzers.Modules.Enumerables.Parsers
         }
 
         /// <summary>
-        /// With ||, a negated Any() or an == comparison is accepted. Any operator also accepts
-        /// &gt;, != or &lt;, or a bare Any().
+        /// With ||, an emptiness check is accepted: a negated Any(), an == or a &lt; comparison.
+        /// With &amp;&amp;, a non-emptiness check: &gt;, != or a bare Any().
         /// </summary>
         private static bool IsValidCondition([NotNull] BinaryExpressionSyntax binaryExpression)
         {
-            if (binaryExpression.IsKind(SyntaxKind.LogicalOrExpression) && (IsUnaryAnyInvocation(binaryExpression) || binaryExpression.Right.IsKind(SyntaxKind.EqualsExpression)))
+            if (binaryExpression.IsKind(SyntaxKind.LogicalOrExpression))
             {
-                return true;
+                return IsUnaryAnyInvocation(binaryExpression) || IsRightKind(SyntaxKind.EqualsExpression) || IsRightKind(SyntaxKind.LessThanExpression);
             }
 
-            return IsRightKind(SyntaxKind.GreaterThanExpression) || IsRightKind(SyntaxKind.NotEqualsExpression) || IsRightKind(SyntaxKind.LessThanExpression) ||
+            return IsRightKind(SyntaxKind.GreaterThanExpression) || IsRightKind(SyntaxKind.NotEqualsExpression) ||
                    binaryExpression.Right is InvocationExpressionSyntax invocation && IsAnyInvocation(invocation);
 
             bool IsRightKind(SyntaxKind kind) => binaryExpression.Right.IsKind(kind);

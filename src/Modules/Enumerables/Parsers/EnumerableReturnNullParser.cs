@@ -23,9 +23,10 @@ namespace Norrador.Core.Analyzers.Modules.Enumerables.Parsers
 
         public bool IsDesiredNode(SyntaxNode node, SemanticModel semanticModel, CancellationToken cancellationToken)
         {
-            // Returns inside lambdas belong to the lambda, not the enclosing method, so they are
-            // ignored.
-            if (node is not ReturnStatementSyntax returnStatement || returnStatement.FindFirstParent<LambdaExpressionSyntax>() is not null)
+            // Returns inside lambdas and local functions belong to them, not the enclosing method,
+            // so they are ignored.
+            if (node is not ReturnStatementSyntax returnStatement || returnStatement.FindFirstParent<LambdaExpressionSyntax>() is not null
+                || returnStatement.FindFirstParent<LocalFunctionStatementSyntax>() is not null)
             {
                 return false;
             }
@@ -36,8 +37,7 @@ namespace Norrador.Core.Analyzers.Modules.Enumerables.Parsers
             }
 
             MethodDeclarationSyntax? method = returnStatement.FindFirstParent<MethodDeclarationSyntax>();
-            // Local functions, accessors and constructors have no MethodDeclarationSyntax parent
-            // and are skipped.
+            // Accessors and constructors have no MethodDeclarationSyntax parent and are skipped.
             if (method is null)
             {
                 return false;

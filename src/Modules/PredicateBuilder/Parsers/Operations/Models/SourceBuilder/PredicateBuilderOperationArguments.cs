@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Text.RegularExpressions;
 using Microsoft.CodeAnalysis;
 using Microsoft.CodeAnalysis.CSharp.Syntax;
 using Norrador.Core.Analyzers.Extensions.Syntax;
@@ -100,12 +101,19 @@ namespace Norrador.Core.Analyzers.Modules.PredicateBuilder.Parsers.Operations.Mo
             }
 
             // A textual check on space-separated pieces; for parameter x, "x.Id" matches but "x
-            // .Id" does not, and neither does a bare "x".
+            // .Id" does not, and neither does a bare "x" or "ox.Id".
             var expressionParts = expression.ToString().Split(' ');
             var lambdaParameter = GetLambdaParameter(expression);
 
-            return string.IsNullOrEmpty(lambdaParameter) || !expressionParts.Any(x => x.Contains(lambdaParameter + "."));
+            return string.IsNullOrEmpty(lambdaParameter) || !expressionParts.Any(x => ContainsLambdaArgument(x, lambdaParameter));
         }
+
+        /// <summary>
+        /// True when the text accesses a member of the lambda parameter, as "x." not preceded by
+        /// another identifier character.
+        /// </summary>
+        private static bool ContainsLambdaArgument(string text, string lambdaParameter) =>
+            Regex.IsMatch(text, $@"(?<!\w){Regex.Escape(lambdaParameter)}\.");
 
         private static PredicateBuilderOperationArguments Create(InvocationExpressionSyntax invocation)
         {
@@ -121,8 +129,8 @@ namespace Norrador.Core.Analyzers.Modules.PredicateBuilder.Parsers.Operations.Mo
             var expression = invocation.Expression.ToString();
             // When both the receiver and the argument reference the lambda parameter, there is no
             // constant side, so the call is not mapped.
-            if (expression.Contains(argumentLambdaParameter + ".") &&
-                argument.Contains(argumentLambdaParameter + "."))
+            if (ContainsLambdaArgument(expression, argumentLambdaParameter) &&
+                ContainsLambdaArgument(argument, argumentLambdaParameter))
             {
                 return null;
             }
@@ -138,7 +146,7 @@ namespace Norrador.Core.Analyzers.Modules.PredicateBuilder.Parsers.Operations.Mo
             var selectorBody = expression.Substring(0, methodIndex);
             // When the argument references the lambda parameter, as in "list.Contains(x.Id)", the
             // argument becomes the selector and the receiver the value.
-            return argument.Contains(argumentLambdaParameter + ".")
+            return ContainsLambdaArgument(argument, argumentLambdaParameter)
                 ? Create(argument, selectorBody, argumentLambdaParameter)
                 : Create(selectorBody, argument, argumentLambdaParameter);
         }
