@@ -25,8 +25,7 @@ namespace Norrador.Core.Analyzers.Extensions.Semantic
 
             // AllInterfaces brings in interfaces inherited through the whole hierarchy; Interfaces
             // lists only those this type declares directly.
-            var baseTypes = withFullHierarchy ? symbol.AllInterfaces : symbol.Interfaces;
-            IEnumerable<INamedTypeSymbol> types = baseTypes.Select(x => x);
+            IEnumerable<INamedTypeSymbol> types = withFullHierarchy ? symbol.AllInterfaces : symbol.Interfaces;
 
             if (symbol.BaseType == null)
                 return GetFilteredTypeSymbols(types, ignoreSystemTypes);
@@ -122,8 +121,8 @@ namespace Norrador.Core.Analyzers.Extensions.Semantic
 
         public static ITypeSymbol? GetCollectionEntityType(this ITypeSymbol? typeSymbol)
         {
-            if (typeSymbol is IArrayTypeSymbol entity)
-                return entity.ElementType;
+            if (typeSymbol is IArrayTypeSymbol arrayType)
+                return arrayType.ElementType;
 
             // Arrays are handled first because IArrayTypeSymbol is not an INamedTypeSymbol and
             // would fail the generic collection test.
@@ -203,14 +202,14 @@ namespace Norrador.Core.Analyzers.Extensions.Semantic
             if (semanticModel == null || type == null)
                 return false;
 
-            var typeSymbol2 = semanticModel.GetTypeSymbolForType(type);
+            var symbolForType = semanticModel.GetTypeSymbolForType(type);
             // The metadata lookup always yields the generic definition, so a mismatch in
             // genericness settles the answer before the symbol comparison; a type the compilation
             // lacks matches nothing.
-            if (typeSymbol is INamedTypeSymbol named && named.IsGenericType != typeSymbol2?.IsGenericType)
+            if (typeSymbol is INamedTypeSymbol named && named.IsGenericType != symbolForType?.IsGenericType)
                 return false; //int vs List<int>
 
-            return SymbolEqualityComparer.Default.Equals(typeSymbol2, typeSymbol);
+            return SymbolEqualityComparer.Default.Equals(symbolForType, typeSymbol);
         }
 
         [JetBrains.Annotations.UsedImplicitly]

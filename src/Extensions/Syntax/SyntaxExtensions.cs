@@ -288,8 +288,7 @@ public static class SyntaxExtensions
     /// </returns>
     public static string GetInvocationIdentifierName(this InvocationExpressionSyntax invocation)
     {
-        var identifer = invocation.GetInvocationIdentifier();
-        return identifer?.ToString() ?? string.Empty;
+        return invocation.GetInvocationIdentifier()?.ToString() ?? string.Empty;
     }
 
     /// <summary>
@@ -327,11 +326,11 @@ public static class SyntaxExtensions
 
         // Only a single generic argument is supported, and it is parsed as a plain identifier. A
         // qualified or nested type name is built as one identifier token rather than parsed.
-        SimpleNameSyntax identifer = SyntaxFactory.IdentifierName(methodName);
+        SimpleNameSyntax identifier = SyntaxFactory.IdentifierName(methodName);
 
         if (!string.IsNullOrEmpty(genericType))
         {
-            identifer = SyntaxFactory.GenericName(methodName)
+            identifier = SyntaxFactory.GenericName(methodName)
                 .WithTypeArgumentList(
                     SyntaxFactory.TypeArgumentList(
                         SyntaxFactory.SingletonSeparatedList<TypeSyntax>(
@@ -340,12 +339,11 @@ public static class SyntaxExtensions
 
         // The receiver and the access kind are kept, so a pointer access (->) stays a pointer
         // access. The old name's trivia is not carried over to the new name.
-        var inv = invocation.WithExpression(
+        return invocation.WithExpression(
             SyntaxFactory.MemberAccessExpression(
                 memberAccessExpression.Kind(),
                 memberAccessExpression.Expression,
-                identifer));
-        return inv;
+                identifier));
     }
 
     /// <summary>
@@ -722,9 +720,9 @@ public static class SyntaxExtensions
     /// <returns>A string representing the full name of the type.</returns>
     public static string? GetFullName(this TypeDeclarationSyntax? typeDeclaration)
     {
-        // Parameters.ToString() already joins the parameters with commas, so Foo<T, U> is rebuilt
-        // as "Foo<T, U>" from a single joined string.
-        return typeDeclaration?.TypeParameterList == null ? typeDeclaration?.Identifier.ValueText : typeDeclaration.Identifier.ValueText + "<" + string.Join(", ", [typeDeclaration.TypeParameterList.Parameters.ToString(),]) + ">";
+        // Parameters.ToString() joins the parameters with commas, so Foo<T, U> is rebuilt as
+        // "Foo<T, U>".
+        return typeDeclaration?.TypeParameterList == null ? typeDeclaration?.Identifier.ValueText : typeDeclaration.Identifier.ValueText + "<" + typeDeclaration.TypeParameterList.Parameters.ToString() + ">";
     }
 
     /// <summary>
@@ -799,8 +797,7 @@ public static class SyntaxExtensions
         // as async whenever that type is a task, whether or not the async modifier is present.
         var returnType = semanticModel.GetNodeTypeSymbol(method, cancellationToken);
 
-        var isAsync = returnType?.IsTask(semanticModel) == true;
-        return isAsync;
+        return returnType?.IsTask(semanticModel) == true;
     }
 
     /// <summary>
@@ -926,16 +923,16 @@ public static class SyntaxExtensions
 
         // A namespace is skipped if a using for it already exists or if it equals the file's own
         // namespace. Duplicates within usingNamespaces itself are not removed.
-        List<string> floatingUsingNamespaces = usingNamespaces
+        List<string> missingUsingNamespaces = usingNamespaces
             .Where(x => unit!.FindImportDirective(x) is null && !x.Equals(currentNamespace?.Name.ToString(), StringComparison.Ordinal))
             .ToList();
 
-        if (unit is null || !floatingUsingNamespaces.Any())
+        if (unit is null || !missingUsingNamespaces.Any())
         {
             return unit;
         }
 
-        var directives = floatingUsingNamespaces.Select(SyntaxFactoryHelper.UsingDirective)
+        var directives = missingUsingNamespaces.Select(SyntaxFactoryHelper.UsingDirective)
             .ToArray();
         return unit.AddUsings(directives);
     }
@@ -1188,13 +1185,12 @@ public static class SyntaxExtensions
             return false;
         }
 
-        var symbolType = semanticModel.GetSymbolInfo(baseInitializer, cancellationToken)
+        var initializerSymbol = semanticModel.GetSymbolInfo(baseInitializer, cancellationToken)
             .Symbol;
-
 
         // The symbol is the base or this constructor being called. The type check itself is done
         // by MethodCallPassArgumentType.
-        return symbolType is IMethodSymbol methodSymbol && methodSymbol.MethodCallPassArgumentType(typeName);
+        return initializerSymbol is IMethodSymbol methodSymbol && methodSymbol.MethodCallPassArgumentType(typeName);
     }
 
     /// <summary>
@@ -1207,7 +1203,7 @@ public static class SyntaxExtensions
     /// </returns>
     public static StatementSyntax? GetExpectedStatementBody(this SyntaxNode node)
     {
-        StatementSyntax? statement = node switch
+        return node switch
         {
             IfStatementSyntax ifStatementSyntax => ifStatementSyntax.Statement,
             ElseClauseSyntax elseClauseSyntax => elseClauseSyntax.Statement,
@@ -1217,8 +1213,6 @@ public static class SyntaxExtensions
             CommonForEachStatementSyntax commonForEachStatementSyntax => commonForEachStatementSyntax.Statement,
             _ => null
         };
-
-        return statement;
     }
 
     /// <summary>
