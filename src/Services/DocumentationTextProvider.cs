@@ -111,10 +111,10 @@ namespace Norrador.Core.Analyzers.Services
         {
             // Only constructors get generated text from the enclosing type name; other methods are
             // looked up by name.
-            if (method is not ConstructorDeclarationSyntax constructord)
+            if (method is not ConstructorDeclarationSyntax constructor)
                 return GetDocumentation(method.GetNodeName(), Options.MethodsDocumentations);
 
-            var parentType = constructord.FindFirstParent<TypeDeclarationSyntax>();
+            var parentType = constructor.FindFirstParent<TypeDeclarationSyntax>();
 
             // A constructor outside a type declaration yields an empty string, not null.
             return parentType == null

@@ -28,7 +28,7 @@ namespace Norrador.Core.Analyzers.Services
                 PropertyDeclarationSyntax or EnumMemberDeclarationSyntax => AddPropertySummary(changingNode, semanticModel, cancellationToken),
                 MethodDeclarationSyntax methodDeclarationSyntax => ChangeMethodDocumentation(methodDeclarationSyntax, semanticModel, cancellationToken),
                 BaseTypeDeclarationSyntax typeDeclaration => AddTypeSummary(typeDeclaration, semanticModel, cancellationToken),
-                _ => (SyntaxNode)null,
+                _ => null,
             };
         }
 

@@ -81,11 +81,11 @@ namespace Norrador.Core.Analyzers.Services
 			// constructor either.
 			if (methodDeclarations.Any())
 			{
-				return (unit.InsertNodesBefore(methodDeclarations.First(), new[] { constructor }) as CompilationUnitSyntax)!;
+				return unit.InsertNodesBefore(methodDeclarations.First(), new[] { constructor });
 			}
 
-			var descendants = typeDeclaration.ChildNodes().Where(x => x is FieldDeclarationSyntax || x is PropertyDeclarationSyntax).ToList();
-			return descendants.Any() ? (unit.InsertNodesAfter(descendants.Last(), new[] { constructor }) as CompilationUnitSyntax)! : unit;
+			var fieldsAndProperties = typeDeclaration.ChildNodes().Where(x => x is FieldDeclarationSyntax || x is PropertyDeclarationSyntax).ToList();
+			return fieldsAndProperties.Any() ? unit.InsertNodesAfter(fieldsAndProperties.Last(), new[] { constructor }) : unit;
 		}
 
 		private CompilationUnitSyntax AddConstructorParameter(CompilationUnitSyntax unit, IEnumerable<ConstructorDeclarationSyntax> constructors)
@@ -94,7 +94,7 @@ namespace Norrador.Core.Analyzers.Services
 			// declared of them wins.
 			var selectedConstructor = constructors.OrderByDescending(x => x.ParameterList.Parameters.Count).First();
 			var newConstructor = SyntaxFactoryHelper.AddConstructorParameter(selectedConstructor, _objectTypeName, _objectName.Replace("_", string.Empty), _objectName);
-			return unit.ReplaceNode(selectedConstructor, newConstructor) as CompilationUnitSyntax;
+			return unit.ReplaceNode(selectedConstructor, newConstructor);
 		}
 	}
 }

@@ -411,9 +411,7 @@ namespace Norrador.Core.Analyzers.Utils
                 return null;
             }
 
-            constructorWithParameters = constructorWithParameters.WithBody(body);
-
-            return constructorWithParameters;
+            return constructorWithParameters.WithBody(body);
         }
 
         [NotNull]
@@ -448,22 +446,22 @@ namespace Norrador.Core.Analyzers.Utils
         /// statement. With neither body form, null is returned and AddConstructorParameter returns
         /// null as well.
         /// </summary>
-        private static BlockSyntax CreateBlockWithAssignment(BaseMethodDeclarationSyntax constructorWithParameters, ExpressionStatementSyntax assignment)
+        private static BlockSyntax CreateBlockWithAssignment(BaseMethodDeclarationSyntax constructor, ExpressionStatementSyntax assignment)
         {
             BlockSyntax body = null;
 
-            if (constructorWithParameters.Body is not null)
+            if (constructor.Body is not null)
             {
-                var statements = constructorWithParameters.Body.Statements.Insert(0, assignment);
+                var statements = constructor.Body.Statements.Insert(0, assignment);
 
-                body = constructorWithParameters.Body.WithStatements(statements);
+                body = constructor.Body.WithStatements(statements);
             }
 
-            if (constructorWithParameters.ExpressionBody is not null)
+            if (constructor.ExpressionBody is not null)
             {
                 body = SyntaxFactory.Block(SyntaxFactory.List(
                     new[] { assignment })
-                    .Add(SyntaxFactory.ExpressionStatement(constructorWithParameters.ExpressionBody.Expression)));
+                    .Add(SyntaxFactory.ExpressionStatement(constructor.ExpressionBody.Expression)));
             }
 
             return body;
@@ -644,18 +642,17 @@ namespace Norrador.Core.Analyzers.Utils
         {
             var nodes = SummaryXmlNodes(summaryText);
 
-            if (typeSyntax is RecordDeclarationSyntax { ParameterList: { } } x
-                && x.ParameterList.Parameters.Any())
+            if (typeSyntax is RecordDeclarationSyntax { ParameterList: { } } recordDeclaration
+                && recordDeclaration.ParameterList.Parameters.Any())
             {
                 // Parameters whose symbol does not resolve are dropped, so a record can end up
                 // with fewer param tags than positional parameters. No text provider is passed
                 // here, so descriptions come from TypesDescriptionDictionary.
-                ImmutableArray<IParameterSymbol> parameters = x.ParameterList.Parameters
+                ImmutableArray<IParameterSymbol> parameters = recordDeclaration.ParameterList.Parameters
                     .Select(x => semanticModel.GetDeclaredSymbol(x, cancellationToken)).Where(x => x != null)
                     .ToImmutableArray();
 
-                var paramNodes = ParamXmlNodes(parameters);
-                nodes =  nodes.Concat(paramNodes);
+                nodes = nodes.Concat(ParamXmlNodes(parameters));
             }
 
             return SyntaxFactory.Trivia(
@@ -844,7 +841,7 @@ namespace Norrador.Core.Analyzers.Utils
             return member.WithLeadingTrivia(SyntaxFactory.Trivia(
                 SyntaxFactory.DocumentationCommentTrivia(
                     SyntaxKind.SingleLineDocumentationCommentTrivia,
-                    new SyntaxList<XmlNodeSyntax>(SyntaxFactory.List(nodes)))));
+                    SyntaxFactory.List(nodes))));
         }
 
         private static IEnumerable<SyntaxToken> GetSplittedText(string text)

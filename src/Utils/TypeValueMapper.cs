@@ -97,7 +97,6 @@ public static class TypeValueMapper
         // Fully qualified without the "global::" prefix, e.g. "System.DayOfWeek".
         var format = SymbolDisplayFormat.FullyQualifiedFormat
             .WithGlobalNamespaceStyle(SymbolDisplayGlobalNamespaceStyle.OmittedAsContaining);
-        var displayString = typeSymbol.ToDisplayString(format);
-        return displayString;
+        return typeSymbol.ToDisplayString(format);
     }
 }
