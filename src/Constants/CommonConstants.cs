@@ -105,14 +105,14 @@ public static class CommonConstants
     /// <summary>
     /// Пространство имен методов расширения строк.
     /// </summary>
-    public const string NorradorCoreExtensionsStringExtensionsStringExtensions =
+    public const string NorradorCoreExtensionsStringExtensionsNamespace =
         "Norrador.Core.Extensions.StringExtensions";
 
     /// <summary>
     /// Полное имя методов расширения строк.
     /// </summary>
     public const string StringExtensionsFullName =
-        NorradorCoreExtensionsStringExtensionsStringExtensions + "." + "StringExtensions";
+        NorradorCoreExtensionsStringExtensionsNamespace + "." + "StringExtensions";
 
     /// <summary>
     /// Пространство имен методов расширения построителя предиката.

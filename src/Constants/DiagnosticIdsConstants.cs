@@ -119,10 +119,10 @@ public static class DiagnosticIdsConstants
     public const string AsyncEnumerableTypeDiagnosticId = "NORRADOR03006";
 
     /// <summary>
-    /// Код анализируемой диагностики RequiredPropertyInitialyzerDiagnosticId.
+    /// Код анализируемой диагностики RequiredPropertyInitializerDiagnosticId.
     /// </summary>
-    /// <remarks>Отлавливает <see cref="RequiredPropertyInitialyzerParser"/>.</remarks>
-    public const string RequiredPropertyInitialyzerDiagnosticId = "NORRADOR03007";
+    /// <remarks>Отлавливает <see cref="RequiredPropertyInitializerParser"/>.</remarks>
+    public const string RequiredPropertyInitializerDiagnosticId = "NORRADOR03007";
 
     /// <summary>
     /// Код анализируемой диагностики CancellationTokenDoesNotExistDiagnosticId.

@@ -12,12 +12,12 @@ namespace Norrador.Core.Analyzers.Infrastructure
     {
         public override ConcurrentDictionary<string, TValue> Read(ref Utf8JsonReader reader, Type typeToConvert, JsonSerializerOptions options)
         {
-            var csMatchDictValues = JsonSerializer.Deserialize(ref reader, typeToConvert,options) as ConcurrentDictionary<string, TValue>;
-            if (csMatchDictValues is null)
-                csMatchDictValues = new ConcurrentDictionary<string, TValue>();
+            var caseSensitiveValues = JsonSerializer.Deserialize(ref reader, typeToConvert,options) as ConcurrentDictionary<string, TValue>;
+            if (caseSensitiveValues is null)
+                caseSensitiveValues = new ConcurrentDictionary<string, TValue>();
             // Keys differing only by case collide in the new comparer; one of their values is kept.
             var result = new ConcurrentDictionary<string, TValue>(StringComparer.OrdinalIgnoreCase);
-            foreach (var pair in csMatchDictValues)
+            foreach (var pair in caseSensitiveValues)
                 result[pair.Key] = pair.Value;
             return result;
         }

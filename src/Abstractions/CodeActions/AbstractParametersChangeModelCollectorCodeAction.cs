@@ -85,7 +85,7 @@ namespace Norrador.Core.Analyzers.Abstractions.CodeActions
             // Every node is resolved in parallel; nodes that are not constructor parameters, or
             // whose initialized member has no source declaration, add nothing.
             foreach (var declarationsAndReference in await _nodes
-                .Select(async x => await GetParameterReferencesAsync(x, Solution, semanticModel, cancellationToken))
+                .Select(x => GetParameterReferencesAsync(x, Solution, semanticModel, cancellationToken))
                 .WhenAllAsync().ConfigureAwait(false))
             {
                 references.AddRange(declarationsAndReference.References);
@@ -188,11 +188,11 @@ namespace Norrador.Core.Analyzers.Abstractions.CodeActions
             // rewritten here.
             knownNodes.Add(FindChangedNode(declaration));
 
-            var findReferencesAsync = await SymbolFinder
+            var references = await SymbolFinder
                 .FindReferencesAsync(declarationSymbol, solution, cancellationToken)
                 .ConfigureAwait(false);
 
-            return new DeclarationsAndReferencesModel(knownNodes, findReferencesAsync);
+            return new DeclarationsAndReferencesModel(knownNodes, references);
         }
     }
 }

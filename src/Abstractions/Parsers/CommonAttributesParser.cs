@@ -39,11 +39,11 @@ namespace Norrador.Core.Analyzers.Abstractions.Parsers
         public IEnumerable<SyntaxNode> GetNodes(SyntaxNode node, SemanticModel semanticModel,
             CancellationToken cancellationToken)
         {
-            if (node is not ClassDeclarationSyntax clsDeclaration) return Array.Empty<SyntaxNode>();
+            if (node is not ClassDeclarationSyntax classDeclaration) return Array.Empty<SyntaxNode>();
 
             // IsDesiredNode is called without a semantic model here, so IsDesiredNodeInternal
             // overrides must accept a null model.
-            return from method in clsDeclaration.DescendantNodes().OfType<MethodDeclarationSyntax>()
+            return from method in classDeclaration.DescendantNodes().OfType<MethodDeclarationSyntax>()
                 from attribute in method.AttributeLists.SelectMany(a => a.Attributes)
                 where IsDesiredNode(attribute)
                 select attribute;

@@ -28,9 +28,9 @@ namespace Norrador.Core.Analyzers.Abstractions.Parsers
             if (node is null) return Array.Empty<MemberAccessExpressionSyntax>();
 
             // Self is included, so a node that is itself a matching access is returned too.
-            return from dNode in node.DescendantNodesAndSelf()
-                where IsDesiredNode(dNode, semanticModel, cancellationToken)
-                select dNode;
+            return from descendant in node.DescendantNodesAndSelf()
+                where IsDesiredNode(descendant, semanticModel, cancellationToken)
+                select descendant;
         }
 
         public bool IsDesiredNode(SyntaxNode node, SemanticModel? semanticModel,

@@ -7,7 +7,7 @@ namespace Norrador.Core.Analyzers.Abstractions.Parsers;
 /// <summary>
 /// Общие методы для всех парсеров.
 /// </summary>
-/// <typeparam name="TSyntax">Ьип парсера.</typeparam>
+/// <typeparam name="TSyntax">Тип парсера.</typeparam>
 public interface ICommonParser<TSyntax>
     where TSyntax : SyntaxNode
 {
