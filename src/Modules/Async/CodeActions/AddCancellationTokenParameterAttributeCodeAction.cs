@@ -35,10 +35,9 @@ namespace Norrador.Core.Analyzers.Modules.Async.CodeActions
                 .ConfigureAwait(false);
             // The short attribute name binds only with System.Runtime.CompilerServices imported,
             // so the using is added after the node is swapped.
-            var documentWithUsings = await newDocument.AddUsingsIfNotExist(cancellationToken,
+            return await newDocument.AddUsingsIfNotExist(cancellationToken,
                     "System.Runtime.CompilerServices")
                 .ConfigureAwait(false);
-            return documentWithUsings;
         }
 
         /// <summary>

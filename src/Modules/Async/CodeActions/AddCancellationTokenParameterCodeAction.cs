@@ -54,27 +54,27 @@ namespace Norrador.Core.Analyzers.Modules.Async.CodeActions
 
             // Each referenced symbol's Definition is used below, so these results act as the set
             // of declarations to edit, not call sites.
-            var declarations = (await SymbolFinder.FindReferencesAsync(symbol, solution, cancellationToken)
+            var referencedSymbols = (await SymbolFinder.FindReferencesAsync(symbol, solution, cancellationToken)
                 .ConfigureAwait(false)).ToList();
-            if (!declarations.Any())
+            if (!referencedSymbols.Any())
             {
                 return new List<DocumentChangeModel>();
             }
 
             // Non-method definitions are dropped by OfType before their declarations are looked
             // up.
-            var references = declarations.Select(x => x.Definition);
-            var methodsAndDocs = await references
+            var definitions = referencedSymbols.Select(x => x.Definition);
+            var methodsAndDocs = await definitions
                 .OfType<IMethodSymbol>()
                 .Select(x => GetReferenceDeclaration(solution, x, cancellationToken)).WhenAllAsync()
                 .ConfigureAwait(false);
             // Results are grouped per document so each document gets one change model with all its
             // methods, and one System.Threading using.
-            var result = methodsAndDocs.Where(x => x.HasValue)
+            var methodsByDocument = methodsAndDocs.Where(x => x.HasValue)
                 .Select(x => x!.Value)
                 .GroupBy(x => x.Item1)
                 .ToDictionary(x => x.Key, x => x.Select(n => n.Item2).ToList());
-            return result
+            return methodsByDocument
                 .Select(x =>
                     new DocumentChangeModel
                     {
@@ -128,9 +128,8 @@ namespace Norrador.Core.Analyzers.Modules.Async.CodeActions
             // Picks a name based on "token" that does not clash with an existing parameter of the
             // method.
             var parameterName = UniqueNamingService.GetUniqueMethodParameterName(method, "token");
-            var newNode = SyntaxFactoryHelper.AddMethodParameter(method, nameof(CancellationToken), parameterName,
+            return SyntaxFactoryHelper.AddMethodParameter(method, nameof(CancellationToken), parameterName,
                 defaultValue);
-            return newNode;
         }
     }
 }

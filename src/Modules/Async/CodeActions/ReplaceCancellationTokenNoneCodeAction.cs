@@ -40,8 +40,8 @@ namespace Norrador.Core.Analyzers.Modules.Async.CodeActions {
             if (semanticModel == null) {
                 return _document;
             }
-            var invocations = GetCancellationTokenNoneExpressions(_method);
-            if (!invocations.Any()) {
+            var tokenNoneExpressions = GetCancellationTokenNoneExpressions(_method);
+            if (!tokenNoneExpressions.Any()) {
                 return _document;
             }
             var parameter = _method.GetParametersByType<CancellationToken>(semanticModel, cancellationToken).FirstOrDefault();
@@ -52,14 +52,13 @@ namespace Norrador.Core.Analyzers.Modules.Async.CodeActions {
             // All matches are replaced in one ReplaceNodes call, because the nodes found belong to
             // the original tree and replacing them one at a time would leave the later ones stale.
             var newCompilationUnit = compilationUnit.ReplaceNodes(
-                invocations,
-                (a, c) => SyntaxFactory.IdentifierName(tokenName));
+                tokenNoneExpressions,
+                (_, _) => SyntaxFactory.IdentifierName(tokenName));
             // The using directive is added after the replacement; the replaced nodes are bare
             // identifiers and do not need it themselves.
             newCompilationUnit = newCompilationUnit.AddUsingDirectives("System.Threading");
-            var result = await _document.ReplaceNode(compilationUnit, newCompilationUnit, cancellationToken)
+            return await _document.ReplaceNode(compilationUnit, newCompilationUnit, cancellationToken)
                 .ConfigureAwait(false);
-            return result;
         }
         /// <summary>
         /// Matching is by syntax only, so any member access that the extension treats as

@@ -46,14 +46,10 @@ namespace Norrador.Core.Analyzers.Modules.Async.CodeActions {
             switch (expression) {
                 // An invocation is peeled only when it calls one of the two names, so other calls
                 // in the chain end the recursion and are kept.
-                case InvocationExpressionSyntax invocationExpressionSyntax when invocationExpressionSyntax.IsInvokeMethod(GetResultMethodName) || invocationExpressionSyntax.IsInvokeMethod(GetAwaiterMethodName): {
-                    var modifiedExpression = GetModifiedExpression(invocationExpressionSyntax.Expression);
-                    return modifiedExpression;
-                }
-                case MemberAccessExpressionSyntax memberAccessExpressionSyntax when memberAccessExpressionSyntax.HasAnyNames(GetResultMethodName, GetAwaiterMethodName): {
-                    var modifiedExpression = GetModifiedExpression(memberAccessExpressionSyntax.Expression);
-                    return modifiedExpression;
-                }
+                case InvocationExpressionSyntax invocationExpressionSyntax when invocationExpressionSyntax.IsInvokeMethod(GetResultMethodName) || invocationExpressionSyntax.IsInvokeMethod(GetAwaiterMethodName):
+                    return GetModifiedExpression(invocationExpressionSyntax.Expression);
+                case MemberAccessExpressionSyntax memberAccessExpressionSyntax when memberAccessExpressionSyntax.HasAnyNames(GetResultMethodName, GetAwaiterMethodName):
+                    return GetModifiedExpression(memberAccessExpressionSyntax.Expression);
                 default:
                     return expression;
             }

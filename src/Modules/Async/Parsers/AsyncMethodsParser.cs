@@ -71,10 +71,10 @@ namespace Norrador.Core.Analyzers.Modules.Async.Parsers
 
             // Members loaded from metadata have no DeclaringSyntaxReferences. If any base type has
             // such a member with this name, the method is not reported.
-            var methodDeclaredSyntaxes = typeSymbol.GetAllBaseTypes()
+            var sameNamedBaseMembers = typeSymbol.GetAllBaseTypes()
                 .SelectMany(x => x.GetMembers(methodSymbol.Name))
                 .Where(x => x != null);
-            return methodDeclaredSyntaxes.All(x => x.DeclaringSyntaxReferences.Any());
+            return sameNamedBaseMembers.All(x => x.DeclaringSyntaxReferences.Any());
         }
     }
 }

@@ -36,8 +36,8 @@ namespace Norrador.Core.Analyzers.Modules.Async.Parsers
             // Reported only inside a method whose own return type passes IsTask; GetResult calls
             // in other methods are not flagged.
             var methodSyntax = invocationGetResult.FindFirstParent<MethodDeclarationSyntax>();
-            var methodSymbol = methodSyntax?.GetSymbol<IMethodSymbol>(semanticModel, cancellationToken)?.GetSymbolType();
-            return methodSymbol.IsTask(semanticModel);
+            var returnType = methodSyntax?.GetSymbol<IMethodSymbol>(semanticModel, cancellationToken)?.GetSymbolType();
+            return returnType.IsTask(semanticModel);
         }
     }
 }
