@@ -46,16 +46,16 @@ namespace Norrador.Core.Analyzers.Modules.Alphabet.Analyzers
             // A new Regex is built for each token; \p{IsCyrillic} matches a single character of
             // the Cyrillic block.
             var regex = new Regex(@"\p{IsCyrillic}");
-            var findAny = regex.Match(token.ToString());
+            var match = regex.Match(token.ToString());
 
-            if (!findAny.Success)
+            if (!match.Success)
             {
                 return null;
             }
 
             // Marks only the first Cyrillic character: a token starting at 100 with its match at
             // index 3 gives a span of length 1 at 103.
-            var textSpan = new Microsoft.CodeAnalysis.Text.TextSpan(token.GetLocation().SourceSpan.Start + findAny.Index, findAny.Length);
+            var textSpan = new Microsoft.CodeAnalysis.Text.TextSpan(token.GetLocation().SourceSpan.Start + match.Index, match.Length);
             return Location.Create(token.SyntaxTree, textSpan);
         }
     }

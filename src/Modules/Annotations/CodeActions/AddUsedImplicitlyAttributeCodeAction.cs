@@ -38,17 +38,17 @@ namespace Norrador.Core.Analyzers.Modules.Annotations.CodeActions
         {
             // The short name UsedImplicitly resolves only together with the JetBrains.Annotations
             // using added afterwards.
-            var name = SyntaxFactory.Attribute(SyntaxFactory.IdentifierName(UsedImplicitlyAttributeName));
-            var attributes = _typeDeclaration.AttributeLists.Add(SyntaxFactory.AttributeList(SyntaxFactory.SingletonSeparatedList(name)));
+            var attribute = SyntaxFactory.Attribute(SyntaxFactory.IdentifierName(UsedImplicitlyAttributeName));
+            var attributes = _typeDeclaration.AttributeLists.Add(SyntaxFactory.AttributeList(SyntaxFactory.SingletonSeparatedList(attribute)));
             var originalLeadingTrivia = _typeDeclaration.GetLeadingTrivia();
 
             // Trivia is detached while attributes change and then restored, so leading comments
             // and indentation stay above the new attribute list.
-            var changedMethodWithoutTrivia = _typeDeclaration
+            var changedTypeWithoutTrivia = _typeDeclaration
                 .WithLeadingTrivia()
                 .WithAttributeLists(attributes);
 
-            return changedMethodWithoutTrivia.WithLeadingTrivia(originalLeadingTrivia);
+            return changedTypeWithoutTrivia.WithLeadingTrivia(originalLeadingTrivia);
         }
     }
 }

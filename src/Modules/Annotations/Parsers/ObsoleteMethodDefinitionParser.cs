@@ -30,14 +30,14 @@ public class ObsoleteMethodDefinitionParser : ISyntaxNodesParser
     {
         // Methods already marked obsolete are never reported, so once the fix adds the attribute
         // the diagnostic goes away.
-        if (node is not MethodDeclarationSyntax csharpSyntaxNode
-            || csharpSyntaxNode.IsObsolete())
+        if (node is not MethodDeclarationSyntax method
+            || method.IsObsolete())
         {
             return false;
         }
 
         // Reported when any definition the method overrides or implements carries Obsolete.
-        return csharpSyntaxNode
+        return method
             .GetMethodDefinitions(semanticModel, cancellationToken)
             .Any(x => x.ContainsAttributeName(ObsoleteAttributeName));
     }

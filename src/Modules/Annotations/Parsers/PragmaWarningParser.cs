@@ -30,16 +30,16 @@ public class PragmaWarningParser : ISyntaxNodesLocator
     /// <inheritdoc />
     public IEnumerable<Location> GetLocations(SyntaxNode node, SemanticModel semanticModel, CancellationToken cancellationToken)
     {
-        if (node is not MemberDeclarationSyntax syntaxNode)
+        if (node is not MemberDeclarationSyntax memberDeclaration)
         {
             return Enumerable.Empty<Location>();
         }
 
-        var directives = syntaxNode.GetLeadingTrivia().Where(IsPragmaDisable).ToList();
+        var directives = memberDeclaration.GetLeadingTrivia().Where(IsPragmaDisable).ToList();
 
         // Method bodies are scanned as well, but bodies of properties, constructors and other
         // members are not.
-        if (syntaxNode is MethodDeclarationSyntax { Body: not null } methodDeclaration)
+        if (memberDeclaration is MethodDeclarationSyntax { Body: not null } methodDeclaration)
         {
             directives.AddRange(methodDeclaration.Body.DescendantTrivia()
                 .Where(IsPragmaDisable));

@@ -49,8 +49,7 @@ namespace Norrador.Core.Analyzers.Modules.AsNoTracking.Parsers {
                 .Select(x => x.GetCalledMethod());
             // Both names must appear, and their order does not matter; Include before or after
             // AsNoTracking both match.
-            var result = methodsNames.All(x => methodsNamesInInvocationChain.Contains(x));
-            return result;
+            return methodsNames.All(x => methodsNamesInInvocationChain.Contains(x));
         }
     }
 }

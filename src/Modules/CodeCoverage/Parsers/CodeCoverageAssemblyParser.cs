@@ -29,14 +29,14 @@ namespace Norrador.Core.Analyzers.Modules.CodeCoverage.Parsers
 
             // The attribute is matched by the type it binds to, so a qualified name or the
             // Attribute suffix counts as well.
-            var assemblyAttase = compilationUnitSyntax.AttributeLists
+            var attributeList = compilationUnitSyntax.AttributeLists
                 .FirstOrDefault(x => x.Attributes.Any(a => semanticModel.GetSymbolInfo(a, cancellationToken).Symbol?.ContainingType.Name == AttributeName + "Attribute"));
             // Only the first attribute list naming the attribute is examined. A list without a
             // target never counts.
-            if (assemblyAttase?.Target is null)
+            if (attributeList?.Target is null)
                 return false;
 
-            return assemblyAttase.Attributes.Any() && assemblyAttase.Target.Identifier.ValueText.Equals(TargetName);
+            return attributeList.Attributes.Any() && attributeList.Target.Identifier.ValueText.Equals(TargetName);
         }
     }
 }

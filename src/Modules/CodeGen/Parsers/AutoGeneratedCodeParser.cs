@@ -47,10 +47,10 @@ namespace Norrador.Core.Analyzers.Modules.CodeGen.Parsers
 
         private static bool HasGeneratedFileNameExtension(SyntaxTree tree)
         {
-            var possibleFeatures = new[] { ".g.cs", ".generated.cs", ".Designer.cs" };
+            var generatedFileSuffixes = new[] { ".g.cs", ".generated.cs", ".Designer.cs" };
             // The ordinal suffix match is case-sensitive, so "Form.designer.cs" does not match
             // ".Designer.cs".
-            return possibleFeatures.Any(x => tree.FilePath.EndsWith(x, StringComparison.Ordinal));
+            return generatedFileSuffixes.Any(x => tree.FilePath.EndsWith(x, StringComparison.Ordinal));
         }
     }
 }
