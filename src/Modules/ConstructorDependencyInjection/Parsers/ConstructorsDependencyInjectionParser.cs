@@ -57,13 +57,13 @@ namespace Norrador.Core.Analyzers.Modules.ConstructorDependencyInjection.Parsers
             // passes every condition wins.
             foreach (var baseType in bases)
             {
-                var @arguments = new CheckTypeArguments(baseType,
+                var arguments = new CheckTypeArguments(baseType,
                     classDeclaration,
                     typeSymbol,
                     initialDeclaration,
                     constructor,
                     parameter);
-                if (!CanUseBaseType(@arguments, semanticModel, cancellationToken))
+                if (!CanUseBaseType(arguments, semanticModel, cancellationToken))
                     continue;
 
                 var replaceNodes = GetReplacingNodes(parameter, initialDeclaration, semanticModel, cancellationToken);
@@ -124,9 +124,9 @@ namespace Norrador.Core.Analyzers.Modules.ConstructorDependencyInjection.Parsers
         {
             var replacingNodes = new List<SyntaxNode> {parameter};
 
-            var declType = declarationSymbol?.GetSymbolType();
-            var paramName = semanticModel.GetNodeTypeSymbol(parameter, cancellationToken)?.Name;
-            if (declType == null || string.IsNullOrEmpty(paramName) || !declType.Name.Equals(paramName, StringComparison.Ordinal))
+            var declarationType = declarationSymbol?.GetSymbolType();
+            var parameterTypeName = semanticModel.GetNodeTypeSymbol(parameter, cancellationToken)?.Name;
+            if (declarationType == null || string.IsNullOrEmpty(parameterTypeName) || !declarationType.Name.Equals(parameterTypeName, StringComparison.Ordinal))
                 return replacingNodes;
 
             var declarationNode = declarationSymbol?.DeclaringSyntaxReferences.FirstOrDefault()?

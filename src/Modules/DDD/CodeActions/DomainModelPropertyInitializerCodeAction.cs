@@ -101,7 +101,7 @@ namespace Norrador.Core.Analyzers.Modules.DDD.CodeActions
             var methodName = isCollection ? $"Add{localVariableName.FirstToUpper()}" : $"Set{localVariableName.FirstToUpper()}";
 
             // Type: Book or Name
-            var typeSyntax = isCollection ? typeSymbol.GetTypeArguments().FirstOrDefault()?.Name : _property.Type.GetFirstToken().Text;
+            var typeName = isCollection ? typeSymbol.GetTypeArguments().FirstOrDefault()?.Name : _property.Type.GetFirstToken().Text;
 
             // Body: name = name; or Books.Add(book);
             ExpressionSyntax body = isCollection
@@ -116,7 +116,7 @@ namespace Norrador.Core.Analyzers.Modules.DDD.CodeActions
                     SyntaxFactory.IdentifierName(propertyName),
                     SyntaxFactory.IdentifierName(localVariableName));
 
-            return SyntaxFactoryHelper.PropertyInitializeMethod(body, methodName, typeSyntax, localVariableName);
+            return SyntaxFactoryHelper.PropertyInitializeMethod(body, methodName, typeName, localVariableName);
         }
 
         private async Task<Document> AddMethodDocumentation(Document document, string methodName, bool isCollection, CancellationToken cancellationToken)

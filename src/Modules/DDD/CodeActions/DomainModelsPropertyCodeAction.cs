@@ -47,8 +47,7 @@ namespace Norrador.Core.Analyzers.Modules.DDD.CodeActions
             // after an earlier edit.
             var newUnit = unit.ReplaceNodes(setters, (setter, _) => setter
                 .WithModifiers(SyntaxFactory.TokenList(setter.Modifiers.Prepend(SyntaxFactory.Token(SyntaxKind.PrivateKeyword)))));
-            var result = await _document.ReplaceNode(unit, newUnit, cancellationToken).ConfigureAwait(false);
-            return result;
+            return await _document.ReplaceNode(unit, newUnit, cancellationToken).ConfigureAwait(false);
         }
     }
 }

@@ -182,11 +182,9 @@ namespace Norrador.Core.Analyzers.Modules.Database.CodeActions
             var variable = await declarationSymbol.DeclaringSyntaxReferences[0]
                 .GetSyntaxAsync(cancellationToken).ConfigureAwait(false);
 
-            var declaration = variable.FindFirstParentOfTypes(
+            return variable.FindFirstParentOfTypes(
                 typeof(FieldDeclarationSyntax),
                 typeof(PropertyDeclarationSyntax));
-
-            return declaration;
         }
 
         /// <summary>

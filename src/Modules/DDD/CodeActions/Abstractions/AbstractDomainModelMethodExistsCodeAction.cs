@@ -55,9 +55,9 @@ namespace Norrador.Core.Analyzers.Modules.DDD.CodeActions.Abstractions
             // The documentation provider must know the model type before the method and its
             // documentation are built.
             _documentationProvider.SetParentType(_domainModel);
-            var createMethod = SyntaxFactoryHelper.CreateMethod(constructor.Identifier.ValueText, MethodName, constructor.ParameterList);
+            var method = SyntaxFactoryHelper.CreateMethod(constructor.Identifier.ValueText, MethodName, constructor.ParameterList);
             var document = await _document
-                .ReplaceNode(unit, unit.InsertNodesAfter(lastNode, new MethodDeclarationSyntax[] {createMethod}), cancellationToken)
+                .ReplaceNode(unit, unit.InsertNodesAfter(lastNode, new MethodDeclarationSyntax[] {method}), cancellationToken)
                 .ConfigureAwait(false);
             // Documentation is added in a second pass because it needs the symbol of the inserted
             // method, which exists only in the new document's semantic model.
@@ -73,21 +73,20 @@ namespace Norrador.Core.Analyzers.Modules.DDD.CodeActions.Abstractions
             // The model and method are found again by name in the new tree; the first matching
             // type and the first method named MethodName are used.
             var domainModel = unit.DescendantNodes().OfType<TypeDeclarationSyntax>().FirstOrDefault(x => x.Identifier.ValueText.Equals(_domainModel.Identifier.ValueText));
-            var createMethod = domainModel?.DescendantNodes().OfType<MethodDeclarationSyntax>().FirstOrDefault(x => x.Identifier.ValueText.Equals(MethodName));
+            var method = domainModel?.DescendantNodes().OfType<MethodDeclarationSyntax>().FirstOrDefault(x => x.Identifier.ValueText.Equals(MethodName));
             
-            if (createMethod is null)
+            if (method is null)
                 return document;
 
             var semanticModel = await document.GetSemanticModelAsync(cancellationToken).ConfigureAwait(false);
             // Without a declared symbol no documentation can be built, so the document is returned
             // with the bare method.
-            var methodSymbol = semanticModel.GetDeclaredSymbol(createMethod, cancellationToken);
+            var methodSymbol = semanticModel.GetDeclaredSymbol(method, cancellationToken);
             if (methodSymbol is null)
                 return document;
 
-            var newCreateMethod = createMethod.WithLeadingTrivia(SyntaxFactoryHelper.MethodXmlDocumentations(methodSymbol, true, SummaryText, _documentationProvider));
-            var result = await document.ReplaceNode(createMethod, newCreateMethod, cancellationToken).ConfigureAwait(false);
-            return result;
+            var documentedMethod = method.WithLeadingTrivia(SyntaxFactoryHelper.MethodXmlDocumentations(methodSymbol, true, SummaryText, _documentationProvider));
+            return await document.ReplaceNode(method, documentedMethod, cancellationToken).ConfigureAwait(false);
         }
     }
 }

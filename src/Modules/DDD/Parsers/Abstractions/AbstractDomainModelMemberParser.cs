@@ -24,18 +24,16 @@ namespace Norrador.Core.Analyzers.Modules.DDD.Parsers.Abstractions
         {
             // The search climbs to the first enclosing class, so members of records or structs
             // outside a class yield nothing.
-            var @class = node.FindFirstParent<ClassDeclarationSyntax>(int.MaxValue);
-            if (@class == null)
+            var classDeclaration = node.FindFirstParent<ClassDeclarationSyntax>(int.MaxValue);
+            if (classDeclaration == null)
                 return Enumerable.Empty<SyntaxNode>();
 
             // All matching members of that class are returned, including members of nested
             // classes.
-            var properties = @class
+            return classDeclaration
                 .DescendantNodes()
                 .OfType<TMember>()
                 .Where(x => IsDesiredNode(x, semanticModel, cancellationToken));
-
-            return properties;
         }
 
         /// <inheritdoc />
