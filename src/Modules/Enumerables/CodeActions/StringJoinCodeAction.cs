@@ -44,17 +44,17 @@ namespace Norrador.Core.Analyzers.Modules.Enumerables.CodeActions
         {
             // The second argument holds the values and becomes the receiver. The first argument is
             // the separator and becomes the only argument of the new call.
-            var expressionArgument  = _invocation.ArgumentList.Arguments.Skip(1).FirstOrDefault()?.Expression;
-            var argumentExpression  = _invocation.ArgumentList.Arguments.FirstOrDefault()?.Expression;
+            var valuesExpression     = _invocation.ArgumentList.Arguments.Skip(1).FirstOrDefault()?.Expression;
+            var separatorExpression  = _invocation.ArgumentList.Arguments.FirstOrDefault()?.Expression;
 
             // A call with fewer than two arguments has no values to move, so the document is
             // returned unchanged.
-            if (expressionArgument is null || argumentExpression is null)
+            if (valuesExpression is null || separatorExpression is null)
                 return _document;
 
-            var invocation  = SyntaxFactoryHelper.CreateSimpleInvocation(expressionArgument, ExtensionMethodName)
+            var invocation  = SyntaxFactoryHelper.CreateSimpleInvocation(valuesExpression, ExtensionMethodName)
                                                  .WithArgumentList(SyntaxFactory.ArgumentList(SyntaxFactory.SingletonSeparatedList(
-                                                                                                  SyntaxFactory.Argument(argumentExpression))));
+                                                                                                  SyntaxFactory.Argument(separatorExpression))));
 
             var document = await _document.ReplaceNode(_invocation, invocation, cancellationToken).ConfigureAwait(false);
 

@@ -80,9 +80,9 @@ namespace Norrador.Core.Analyzers.Modules.Enumerables.Parsers
         /// </summary>
         private static bool IsEnumerableType(ExpressionSyntax expression, SemanticModel semanticModel, CancellationToken cancellationToken)
         {
-            if (expression is ConditionalAccessExpressionSyntax expr)
+            if (expression is ConditionalAccessExpressionSyntax conditionalAccess)
             {
-                expression = expr.WhenNotNull;
+                expression = conditionalAccess.WhenNotNull;
             }
 
             ITypeSymbol? type = semanticModel.GetSymbolInfo(expression, cancellationToken).Symbol?.GetSymbolType();

@@ -89,13 +89,13 @@ namespace Norrador.Core.Analyzers.Modules.InterfaceImplementations.Parsers
 
             // A match is by name alone, so any member with the same name in a parent counts as a
             // definition, whatever its signature.
-            var hasAnotherDefinition = parents.Where(x => x.GetMembers(methodName).Any());
+            var parentsWithDefinition = parents.Where(x => x.GetMembers(methodName).Any());
 
             // At least one parent must have source declarations; a class with only metadata
             // parents is not flagged.
             return HasValidModifiers(method) &&
                    parents.Any(x => x.DeclaringSyntaxReferences.Any()) &&
-                   !hasAnotherDefinition.Any();
+                   !parentsWithDefinition.Any();
         }
     }
 }

@@ -36,11 +36,11 @@ namespace Norrador.Core.Analyzers.Modules.Enumerables.Parsers.Abstractions
             if (!(expression.Left is TExpression access))
                 return false;
 
-            var memberNameExpression = GetMemberAccessExpression(access);
+            var receiverExpression = GetMemberAccessExpression(access);
             // A null receiver expression rejects the node even when the name is Length or Count,
             // since the type check below needs it.
             if (!_lengthMemberNames.Contains(GetMemberAccessName(access)) ||
-                memberNameExpression is null)
+                receiverExpression is null)
                 return false;
 
             var constantValue = semanticModel.GetConstantValue(literalExpression, cancellationToken).Value;
@@ -62,9 +62,9 @@ namespace Norrador.Core.Analyzers.Modules.Enumerables.Parsers.Abstractions
             
             // The type comes from the receiver symbol, not from the member, so a Count on a
             // non-collection type fails here.
-            var memberExpression = semanticModel.GetSymbolInfo(memberNameExpression, cancellationToken).Symbol?.GetSymbolType();
-            return memberExpression is not null && (memberExpression is IArrayTypeSymbol || 
-                                                    memberExpression.IsGenericCollection());
+            var receiverType = semanticModel.GetSymbolInfo(receiverExpression, cancellationToken).Symbol?.GetSymbolType();
+            return receiverType is not null && (receiverType is IArrayTypeSymbol || 
+                                                receiverType.IsGenericCollection());
         }
 
         protected abstract string GetMemberAccessName(TExpression expression);
