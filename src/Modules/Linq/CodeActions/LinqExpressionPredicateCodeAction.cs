@@ -195,9 +195,9 @@ namespace Norrador.Core.Analyzers.Modules.Linq.CodeActions
             // receiver; arrays give their element type, otherwise the first type argument, e.g.
             // User for IQueryable<User>.
             var collectionTypes = from expressionNode in invocation.DescendantNodes().OfType<ExpressionSyntax>()
-                let sym = semanticModel.GetTypeInfo(expressionNode, cancellationToken).Type
-                where sym != null && sym is not IErrorTypeSymbol
-                select sym;
+                let type = semanticModel.GetTypeInfo(expressionNode, cancellationToken).Type
+                where type != null && type is not IErrorTypeSymbol
+                select type;
             if (collectionTypes.FirstOrDefault() is IArrayTypeSymbol arrayType)
                 return arrayType.ElementType;
             var collectionType = collectionTypes.FirstOrDefault();

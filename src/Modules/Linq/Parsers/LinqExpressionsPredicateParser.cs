@@ -57,7 +57,7 @@ namespace Norrador.Core.Analyzers.Modules.Linq.Parsers
         {
             // nameof yields "IQueryable", matched against method names in the receiver chain, not
             // as a type check.
-            const string iqueriableType = nameof(IQueryable);
+            const string queryableTypeName = nameof(IQueryable);
             return IsExpectedMethod(invocation)
                    && !invocation.ContainsDiagnostics
                    && invocation.ArgumentList?.Arguments.Any() == true
@@ -66,7 +66,7 @@ namespace Norrador.Core.Analyzers.Modules.Linq.Parsers
                    && (IsQueryable(member.Expression, semanticModel, cancellationToken)
                        || member.Expression.DescendantNodes()
                            .OfType<InvocationExpressionSyntax>()
-                           .Any(x => x.IsInvokeMethod(iqueriableType)
+                           .Any(x => x.IsInvokeMethod(queryableTypeName)
                                      || x.IsInvokeMethod(nameof(Queryable.AsQueryable))));
         }
 

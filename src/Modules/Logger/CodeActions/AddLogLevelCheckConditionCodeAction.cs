@@ -58,21 +58,20 @@ namespace Norrador.Core.Analyzers.Modules.Logger.CodeActions
             // the rewrite.
             var block = SyntaxFactory.Block(SyntaxFactory.SingletonList((StatementSyntax) SyntaxFactory.ExpressionStatement(expression.Expression))).WithTriviaFrom(expression);
             // The formatter annotation lets the editor re-indent the generated if and block.
-            var logLevelCondition = SyntaxFactory.IfStatement(logLevelCheck, block).WithTriviaFrom(expression).WithAdditionalAnnotations(Formatter.Annotation);
-            return logLevelCondition;
+            return SyntaxFactory.IfStatement(logLevelCheck, block).WithTriviaFrom(expression).WithAdditionalAnnotations(Formatter.Annotation);
         }
 
         private static InvocationExpressionSyntax GetLogLevelCheckInvocation(ExpressionStatementSyntax expression)
         {
-            if (!(expression.Expression is InvocationExpressionSyntax invocationSyntax && invocationSyntax.Expression is MemberAccessExpressionSyntax logInvocationSyntax))
+            if (!(expression.Expression is InvocationExpressionSyntax invocationSyntax && invocationSyntax.Expression is MemberAccessExpressionSyntax logMemberAccess))
             {
                 return default;
             }
 
-            var invokedMethodName = logInvocationSyntax.Name.ToString();
+            var invokedMethodName = logMemberAccess.Name.ToString();
             // This cast is null when the receiver is not a bare identifier, so callers must pass a
             // statement on a plain variable.
-            var invokedMethodVariableName = (logInvocationSyntax.Expression as IdentifierNameSyntax).Identifier.ValueText;
+            var invokedMethodVariableName = (logMemberAccess.Expression as IdentifierNameSyntax).Identifier.ValueText;
             if (string.IsNullOrEmpty(invokedMethodName) || string.IsNullOrEmpty(invokedMethodVariableName))
             {
                 return default;
@@ -80,9 +79,9 @@ namespace Norrador.Core.Analyzers.Modules.Logger.CodeActions
 
             var expectedLogLevel = GetLogLevel(invokedMethodName);
 
-            var logLevelAccessInvocation = SyntaxFactoryHelper.SimpleMemberAccessExpression(invokedMethodVariableName, CheckLogLevelMethodName);
+            var isEnabledAccess = SyntaxFactoryHelper.SimpleMemberAccessExpression(invokedMethodVariableName, CheckLogLevelMethodName);
             var argumentList = SyntaxFactory.ArgumentList().AddArguments(SyntaxFactory.Argument(SyntaxFactoryHelper.SimpleMemberAccessExpression(LogLevelEnumName, expectedLogLevel)));
-            return SyntaxFactory.InvocationExpression(logLevelAccessInvocation, argumentList);
+            return SyntaxFactory.InvocationExpression(isEnabledAccess, argumentList);
         }
 
         /// <summary>

@@ -53,8 +53,8 @@ namespace Norrador.Core.Analyzers.Modules.Logger.Parsers
                 return false;
             }
 
-            var type = semanticModel.GetTypeInfo(identifier, cancellationToken);
-            if (!(type.Type is INamedTypeSymbol typeSymbol))
+            var typeInfo = semanticModel.GetTypeInfo(identifier, cancellationToken);
+            if (!(typeInfo.Type is INamedTypeSymbol typeSymbol))
             {
                 return false;
             }

@@ -8,9 +8,9 @@ namespace Norrador.Core.Analyzers.Modules.Logger.CodeActions.NodeModifiers;
 /// Retypes a field, property or parameter to ILogger&lt;T&gt; using the containing class's full
 /// name.
 /// </summary>
-public class LoggerDeclarationModifier(string classTypeNameName) : ISyntaxNodeModifier
+public class LoggerDeclarationModifier(string classTypeName) : ISyntaxNodeModifier
 {
-    private readonly string _genericTypeName = classTypeNameName;
+    private readonly string _genericTypeName = classTypeName;
 
     public SyntaxNode ChangeNode(SyntaxNode originalNode)
     {

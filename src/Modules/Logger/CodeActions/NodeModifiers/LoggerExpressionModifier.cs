@@ -24,9 +24,9 @@ public class LoggerExpressionModifier : ISyntaxNodeModifier
         var invocation = (InvocationExpressionSyntax)expression.Expression;
         var memberAccess = (MemberAccessExpressionSyntax)invocation.Expression;
         var serilogMethodName = memberAccess.Name.ToString();
-        var nameOfInstance = ((IdentifierNameSyntax)memberAccess.Expression).Identifier.ValueText;
+        var instanceName = ((IdentifierNameSyntax)memberAccess.Expression).Identifier.ValueText;
 
-        if (string.IsNullOrEmpty(serilogMethodName) || string.IsNullOrEmpty(nameOfInstance))
+        if (string.IsNullOrEmpty(serilogMethodName) || string.IsNullOrEmpty(instanceName))
         {
             return null;
         }
@@ -41,7 +41,7 @@ public class LoggerExpressionModifier : ISyntaxNodeModifier
 
         var changedMemberAccess = MemberAccessExpression(
                 memberAccess.Kind(),
-                IdentifierName(nameOfInstance),
+                IdentifierName(instanceName),
                 IdentifierName(microsoftMethodName))
             .WithTriviaFrom(memberAccess);
         

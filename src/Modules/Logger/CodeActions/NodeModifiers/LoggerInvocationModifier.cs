@@ -26,12 +26,12 @@ public class LoggerInvocationModifier: ISyntaxNodeModifier
         }
         
         var memberAccess = (MemberAccessExpressionSyntax)invocation.Expression;
-        var serilogLogLevel = GetNewLogLevelArgument(invocation);
-        var serilogLogLevelArgument = ArgumentList(SingletonSeparatedList(Argument(IdentifierName(serilogLogLevel))));
+        var logLevel = GetNewLogLevelArgument(invocation);
+        var logLevelArgumentList = ArgumentList(SingletonSeparatedList(Argument(IdentifierName(logLevel))));
 
         // Only the argument is replaced; the member access, including the method name, is kept as
         // written.
-        return InvocationExpression(memberAccess, serilogLogLevelArgument);
+        return InvocationExpression(memberAccess, logLevelArgumentList);
     }
 
     /// <summary>
