@@ -43,8 +43,8 @@ namespace Norrador.Core.Analyzers.Modules.PredicateBuilder.CodeActions
             var unit = await _document.GetCompilationUnit(cancellationToken).ConfigureAwait(false);
             var semanticModel = await _document.GetSemanticModelAsync(cancellationToken);
 
-            var builder = new PredicateBuilderParser();
-            var operations = builder.GetOperations(_invocation, semanticModel,
+            var parser = new PredicateBuilderParser();
+            var operations = parser.GetOperations(_invocation, semanticModel,
                 cancellationToken);
 
             var changedInvocation = GetChangedInvocation(operations);
@@ -88,8 +88,7 @@ namespace Norrador.Core.Analyzers.Modules.PredicateBuilder.CodeActions
 
             // If the joined text does not parse to an invocation, for instance when only the
             // builder name remains, null is returned and no change is made.
-            ExpressionSyntax expression = SyntaxFactory.ParseExpression(value);
-            return expression as InvocationExpressionSyntax;
+            return SyntaxFactory.ParseExpression(value) as InvocationExpressionSyntax;
         }
     }
 }

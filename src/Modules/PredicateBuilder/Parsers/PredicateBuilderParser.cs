@@ -43,7 +43,7 @@ namespace Norrador.Core.Analyzers.Modules.PredicateBuilder.Parsers
 
 			// A chain whose operations are all "NoChange" has nothing to rewrite, so it is not
 			// reported.
-			return _operations.Operations.Any(x => !x.Key.Equals("NoChange", StringComparison.Ordinal));
+			return _operations.Operations.Any(x => !x.Key.Equals(SourcePredicateOperations.NoChangeKey, StringComparison.Ordinal));
 		}
 
 		/// <inheritdoc />

@@ -160,13 +160,13 @@ namespace Norrador.Core.Analyzers.Modules.PredicateBuilder.Parsers
 			if (itemTypes is null)
 				return false;
 
-			var collectionType = GetCollectionType(itemTypes.Value.Item2);
+			var collectionType = GetCollectionType(itemTypes.Value.valueItem);
 
 			if (collectionType is null)
 				return false;
 
 			// Compatibility of item type in collection and compared value
-			return itemTypes.Value.Item1.Name.Equals(collectionType.Name, StringComparison.Ordinal);
+			return itemTypes.Value.selectorItem.Name.Equals(collectionType.Name, StringComparison.Ordinal);
 		}
 
 		/// <inheritdoc />
@@ -301,18 +301,18 @@ namespace Norrador.Core.Analyzers.Modules.PredicateBuilder.Parsers
 				return typeSymbol.GetTypeArguments().FirstOrDefault();
 
 			// Predicate builder factory
-			var args = identifier.FindParentsUntil<InvocationExpressionSyntax>(node =>
+			var createInvocation = identifier.FindParentsUntil<InvocationExpressionSyntax>(node =>
 					node is not InvocationExpressionSyntax invocation ||
 					!invocation.IsInvokeMethod("Create"))
 				.FirstOrDefault();
 
-			var factoryTypeSymbol = args is not null
-				? _semanticModel.GetSymbolInfo(args, cancellationToken: _cancellationToken).Symbol
+			var createMethodSymbol = createInvocation is not null
+				? _semanticModel.GetSymbolInfo(createInvocation, cancellationToken: _cancellationToken).Symbol
 				: null;
 
 			// If no Create call is found the symbol is null and the result depends on how
 			// GetTypeArguments treats null.
-			return factoryTypeSymbol.GetTypeArguments().FirstOrDefault();
+			return createMethodSymbol.GetTypeArguments().FirstOrDefault();
 		}
 
 		/// <summary>

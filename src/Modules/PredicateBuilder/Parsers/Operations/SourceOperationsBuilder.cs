@@ -85,7 +85,7 @@ namespace Norrador.Core.Analyzers.Modules.PredicateBuilder.Parsers.Operations
 
       var calledMethod = invocation.GetCalledMethod();
 
-      return [new OperationPropertyModel("NoChange", new NoChangeSourceExpressionOperation(calledMethod, invocation.ArgumentList))];
+      return [new OperationPropertyModel(SourcePredicateOperations.NoChangeKey, new NoChangeSourceExpressionOperation(calledMethod, invocation.ArgumentList))];
     }
 
     /// <summary>
@@ -149,9 +149,9 @@ namespace Norrador.Core.Analyzers.Modules.PredicateBuilder.Parsers.Operations
       collection ??= [];
 
       // Only one layer of parentheses is removed per call.
-      if (expression is ParenthesizedExpressionSyntax condition)
+      if (expression is ParenthesizedExpressionSyntax parenthesized)
       {
-        expression = condition.Expression;
+        expression = parenthesized.Expression;
       }
 
       if (expression is not BinaryExpressionSyntax binaryExpression)
@@ -221,7 +221,7 @@ namespace Norrador.Core.Analyzers.Modules.PredicateBuilder.Parsers.Operations
       var args = SyntaxFactory.ArgumentList().Arguments;
       var builderArguments = SyntaxFactory.ArgumentList(args.Add(SyntaxFactory.Argument(predicateLambda)));
 
-      return new OperationPropertyModel("NoChange", new NoChangeSourceExpressionOperation(PredicateBuilderAndMethodName, builderArguments));
+      return new OperationPropertyModel(SourcePredicateOperations.NoChangeKey, new NoChangeSourceExpressionOperation(PredicateBuilderAndMethodName, builderArguments));
     }
 
     /// <summary>
@@ -237,7 +237,7 @@ namespace Norrador.Core.Analyzers.Modules.PredicateBuilder.Parsers.Operations
 
       collections ??= [];
 
-      collections = collections.Append((SyntaxNode)invocation);
+      collections = collections.Append(invocation);
 
       if (invocation.Expression is not MemberAccessExpressionSyntax invocationExpression)
       {
@@ -248,7 +248,7 @@ namespace Norrador.Core.Analyzers.Modules.PredicateBuilder.Parsers.Operations
 
       return expression switch
       {
-        IdentifierNameSyntax identifier when _helper.IsPredicateBuilder(identifier) => collections.Append((SyntaxNode)identifier),
+        IdentifierNameSyntax identifier when _helper.IsPredicateBuilder(identifier) => collections.Append(identifier),
         MemberAccessExpressionSyntax and { Expression: InvocationExpressionSyntax invocationExpressionSyntax } => SplitInvocationsChain(invocationExpressionSyntax, collections),
         InvocationExpressionSyntax expressionSyntax => SplitInvocationsChain(expressionSyntax, collections),
         _ => Enumerable.Empty<SyntaxNode>()

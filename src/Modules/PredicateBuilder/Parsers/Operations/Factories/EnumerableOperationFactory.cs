@@ -33,9 +33,9 @@ namespace Norrador.Core.Analyzers.Modules.PredicateBuilder.Parsers.Operations.Fa
         /// </summary>
         public override OperationPropertyModel Create(InvocationExpressionSyntax invocation)
         {
-            var operationType = invocation.GetCalledMethod();
+            var calledMethod = invocation.GetCalledMethod();
 
-            if (!AnalyzingLambdaMethods.TryGetValue(operationType, out var expressionOperationType))
+            if (!AnalyzingLambdaMethods.TryGetValue(calledMethod, out var expressionOperationType))
             {
                 return null;
             }
@@ -116,12 +116,12 @@ namespace Norrador.Core.Analyzers.Modules.PredicateBuilder.Parsers.Operations.Fa
                 firstArg = contains.Expression;
             }
 
-            var s1 = member.ToString();
-            var s2 = firstArg.ToString();
+            var memberText = member.ToString();
+            var argumentText = firstArg.ToString();
             
             // Identical text on both sides means the call checks nothing against another value, so
             // it does not count as Contains.
-            if (s1.Equals(s2))
+            if (memberText.Equals(argumentText))
             {
                 return false;
             }
@@ -130,7 +130,7 @@ namespace Norrador.Core.Analyzers.Modules.PredicateBuilder.Parsers.Operations.Fa
             
             // The member that starts with the lambda parameter is passed first; the order is
             // flipped when the member belongs to the outer value.
-            return s1.StartsWith($"{lambdaParam}.", StringComparison.Ordinal)
+            return memberText.StartsWith($"{lambdaParam}.", StringComparison.Ordinal)
                 ? _helper.IsContainsCompatibleTypes(member, firstArg)
                 : _helper.IsContainsCompatibleTypes(firstArg, member);
         }
@@ -141,19 +141,19 @@ namespace Norrador.Core.Analyzers.Modules.PredicateBuilder.Parsers.Operations.Fa
             var member = invocation.FindFirstExpression(expression => GetExpressionIfNameNotEqual(expression, calledMethod) != null);
 
             // Looks for the collection outside the enclosing lambda, skipping the Any call itself.
-            var parentType = invocation
+            var collection = invocation
                 .FindFirstParent<SimpleLambdaExpressionSyntax>(int.MaxValue)
                 ?.FindFirstParent<InvocationExpressionSyntax>(int.MaxValue)
                 ?.FindFirstExpression(expression => GetExpressionIfNameNotEqual(expression, AnyEnumerableMethodName) != null);
 
             // Falls back to the call's own first argument when nothing is found outside or when
             // the found call is a predicate builder And.
-            if (parentType == null || parentType is InvocationExpressionSyntax parentInvocation && parentInvocation.IsInvokeMethod(PredicateBuilderAndMethodName))
+            if (collection == null || collection is InvocationExpressionSyntax parentInvocation && parentInvocation.IsInvokeMethod(PredicateBuilderAndMethodName))
             {
-                parentType = invocation?.ArgumentList.Arguments.FirstOrDefault()?.Expression;
+                collection = invocation?.ArgumentList.Arguments.FirstOrDefault()?.Expression;
             }
 
-            return _helper.IsContainsInCompatibleTypes(parentType, member);
+            return _helper.IsContainsInCompatibleTypes(collection, member);
         }
         
         private bool FirstMemberAccessIsStringOrEnumerable(ExpressionSyntax expression, string invocationMethod)

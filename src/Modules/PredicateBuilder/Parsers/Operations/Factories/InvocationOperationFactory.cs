@@ -92,15 +92,15 @@ namespace Norrador.Core.Analyzers.Modules.PredicateBuilder.Parsers.Operations.Fa
         private BaseSourceExpressionOperation CreateIsNullOrWhiteSpaceOperation(InvocationExpressionSyntax invocation, PredicateBuilderOperationArguments operationArguments, bool isLogicalNot)
         {
             // The first argument must be a string expression; otherwise null is returned.
-            var type = invocation?.ArgumentList.Arguments.FirstOrDefault()?.Expression;
+            var argument = invocation?.ArgumentList.Arguments.FirstOrDefault()?.Expression;
             
-            if (type == null || !_helper.IsEqualsOfType<string>(type))
+            if (argument == null || !_helper.IsEqualsOfType<string>(argument))
             {
                 return null;
             }
 
             return isLogicalNot
-                ? new IsNotNullOrWhiteSpaceSourceExpressionOperation(operationArguments.LambdaArgumentName) as BaseSourceExpressionOperation
+                ? new IsNotNullOrWhiteSpaceSourceExpressionOperation(operationArguments.LambdaArgumentName)
                 : new IsNullOrWhiteSpaceSourceExpressionOperation(operationArguments.LambdaArgumentName);
         }
     }

@@ -10,7 +10,7 @@ namespace Norrador.Core.Analyzers.Modules.PredicateBuilder.Parsers.Operations.Mo
   public class SourcePredicateOperations
   {
     /// <summary>
-    /// Must match the literal "NoChange" that SourceOperationsBuilder uses for its keys.
+    /// The key under which SourceOperationsBuilder keeps the calls and conditions it cannot split.
     /// </summary>
     public const string NoChangeKey = "NoChange";
 
