@@ -72,9 +72,9 @@ public class XmlDocReturnsTagAnalyzer : NorradorAbstractDiagnosticAnalyzer
         // The two checks are independent: a returns tag with no return value, and a return value
         // with no returns tag. The two cases are mutually exclusive, so at most one diagnostic is
         // reported per method.
-        var doesTheXmlDocHaveATheReturnValueTag = _returnsExistParser.IsDesiredNode(methodDeclaration, context.SemanticModel, context.CancellationToken);
+        var hasReturnsTag = _returnsExistParser.IsDesiredNode(methodDeclaration, context.SemanticModel, context.CancellationToken);
         var doesMethodReturnValue = symbol.HasReturnValue(context.SemanticModel);
-        if (doesTheXmlDocHaveATheReturnValueTag && !doesMethodReturnValue)
+        if (hasReturnsTag && !doesMethodReturnValue)
         {
             context.ReportDiagnostic(Diagnostic.Create(XmlDocReturnsTagAnalyzerOptions.UnexpectedReturnsDiagnostic, methodDeclaration.GetLocation()));
             // Returning here keeps the second diagnostic from being checked; the combinations tag
@@ -82,7 +82,7 @@ public class XmlDocReturnsTagAnalyzer : NorradorAbstractDiagnosticAnalyzer
             return;
         }
 
-        if (!doesTheXmlDocHaveATheReturnValueTag && doesMethodReturnValue)
+        if (!hasReturnsTag && doesMethodReturnValue)
         {
             context.ReportDiagnostic(Diagnostic.Create(XmlDocReturnsTagAnalyzerOptions.ReturnsExpectedDiagnostic, methodDeclaration.GetLocation()));
         }

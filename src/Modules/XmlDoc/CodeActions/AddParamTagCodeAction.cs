@@ -85,9 +85,9 @@ namespace Norrador.Core.Analyzers.Modules.XmlDoc.CodeActions
             CancellationToken cancellationToken)
         {
             // Parameters whose symbol cannot be resolved are skipped and the member is kept as is.
-            var methodSymbol = parameter.GetSymbol<IParameterSymbol>(semanticModel, cancellationToken);
+            var parameterSymbol = parameter.GetSymbol<IParameterSymbol>(semanticModel, cancellationToken);
 
-            return methodSymbol == null ? member : member.AddParamTag(methodSymbol, _documentationProvider);
+            return parameterSymbol == null ? member : member.AddParamTag(parameterSymbol, _documentationProvider);
         }
     }
 }

@@ -67,8 +67,7 @@ namespace Norrador.Core.Analyzers.Modules.XmlDoc.CodeActions
             var changedMembersDeclaration = ChangeMembers(_declaration, GetBaseTypes(typeSymbol), semanticModel, cancellationToken);
             var changedDeclaration = ChangeTypeDeclaration(changedMembersDeclaration, typeSymbol, semanticModel, cancellationToken);
 
-            var changedDocument = await _document.ReplaceNode(_declaration, changedDeclaration, cancellationToken).ConfigureAwait(false);
-            return changedDocument;
+            return await _document.ReplaceNode(_declaration, changedDeclaration, cancellationToken).ConfigureAwait(false);
         }
 
         /// <summary>
@@ -116,7 +115,6 @@ namespace Norrador.Core.Analyzers.Modules.XmlDoc.CodeActions
                 .OfType<INamedTypeSymbol>()
                 .ToList();
 
-            var result = declaration;
             // All replacements are collected first and applied in one ReplaceNodes call, since
             // each single replacement would produce a new tree in which the remaining original
             // nodes are no longer found.
@@ -131,13 +129,11 @@ namespace Norrador.Core.Analyzers.Modules.XmlDoc.CodeActions
                 swapNodes.Add(member, changedMember);
             }
 
-            result = swapNodes.Count == 0
+            return swapNodes.Count == 0
                 ? declaration
                 : declaration.ReplaceNodes(
                     swapNodes.Keys,
                     (node, _) => swapNodes[node!]);
-
-            return result;
         }
 
         private SyntaxNode? GetDocumentedNode(
@@ -285,11 +281,9 @@ namespace Norrador.Core.Analyzers.Modules.XmlDoc.CodeActions
 
             // A type derived from a validator gets the validator constructor text; otherwise the
             // text names the full type name.
-            var result = validatorSymbol != null
+            return validatorSymbol != null
                 ? InterpolationConstants.ValidatorConstructorSummaryText(GetGenericText(validatorSymbol))
                 : InterpolationConstants.ConstructorSummaryText(ctorParent.GetFullName());
-
-            return result;
         }
 
         private static bool NeedInheritdocCref(SyntaxNode node, ICollection relatedSymbols)

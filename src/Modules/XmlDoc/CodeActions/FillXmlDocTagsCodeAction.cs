@@ -50,8 +50,7 @@ namespace Norrador.Core.Analyzers.Modules.XmlDoc.CodeActions
             // A null result means there is nothing to fill, so the document stays as it was.
             if (replacingNode == null) return _document;
 
-            var resultDocument = await _document.ReplaceNode(changingNode, replacingNode, cancellationToken).ConfigureAwait(false);
-            return resultDocument;
+            return await _document.ReplaceNode(changingNode, replacingNode, cancellationToken).ConfigureAwait(false);
         }
     }
 }

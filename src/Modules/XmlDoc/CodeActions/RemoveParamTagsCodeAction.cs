@@ -32,13 +32,10 @@ namespace Norrador.Core.Analyzers.Modules.XmlDoc.CodeActions
 
         protected override async Task<Document> GetChangedDocumentAsync(CancellationToken cancellationToken)
         {
-            var changingNode = _member;
             // The replacement is built from the original member, which is also the key used to
             // locate it in the document.
             var replacingNode = SyntaxFactoryHelper.RemoveParamTags(_member);
-            var resultDocument = await _document.ReplaceNode(changingNode, replacingNode, cancellationToken).ConfigureAwait(false);
-
-            return resultDocument;
+            return await _document.ReplaceNode(_member, replacingNode, cancellationToken).ConfigureAwait(false);
         }
     }
 }

@@ -32,13 +32,10 @@ namespace Norrador.Core.Analyzers.Modules.XmlDoc.CodeActions
 
         protected override async Task<Document> GetChangedDocumentAsync(CancellationToken cancellationToken)
         {
-            var changingNode = _method;
             var replacingNode = SyntaxFactoryHelper.RemoveReturnsTag(_method);
             // The method stored in the constructor is both the source of the new node and the key
             // for finding it in the document.
-            var resultDocument = await _document.ReplaceNode(changingNode, replacingNode, cancellationToken);
-
-            return resultDocument;
+            return await _document.ReplaceNode(_method, replacingNode, cancellationToken);
         }
     }
 }

@@ -23,15 +23,15 @@ namespace Norrador.Core.Analyzers.Modules.XmlDoc.Parsers.Param
         public bool IsDesiredNode (SyntaxNode node,
                                    SemanticModel semanticModel, CancellationToken cancellationToken)
         {
-            if (node is not MemberDeclarationSyntax method || !method.ShouldHasParamTag(semanticModel, cancellationToken))
+            if (node is not MemberDeclarationSyntax member || !member.ShouldHasParamTag(semanticModel, cancellationToken))
                 return false;
 
-            var memberDocumentations = method.GetDocumentationsXmlNodes().ToList();
+            var memberDocumentations = member.GetDocumentationsXmlNodes().ToList();
             // Reports only when a summary exists and at least one param tag names no current
             // parameter, for example a tag left behind after a parameter was renamed.
             return GetNodesWithTagName(memberDocumentations, "summary").Any()
                 && GetNodesWithTagName(memberDocumentations, "param").Any(x =>
-                                                                              !method.GetMemberParameters().Any(parameter =>
+                                                                              !member.GetMemberParameters().Any(parameter =>
                                                                                                                     x.HasNameWithAttributeValue(parameter.Identifier.ValueText)));
         }
 
