@@ -62,16 +62,16 @@ namespace Norrador.Core.Analyzers.Modules.Tasks.Parsers
         private static SyntaxNode? GetDisposableDeclaredNode(ISymbol symbol, SemanticModel semanticModel,
             CancellationToken cancellationToken)
         {
-            var syntaxReference = GetSyntaxReference(symbol, cancellationToken);
-            if (syntaxReference is null) return null;
+            var declaringSyntax = GetDeclaringSyntax(symbol, cancellationToken);
+            if (declaringSyntax is null) return null;
 
-            var possibleDisposableMember = GetDisposableDeclaration(syntaxReference);
+            var possibleDisposableMember = GetDisposableDeclaration(declaringSyntax);
 
             if (possibleDisposableMember is not null)
-                return syntaxReference;
+                return declaringSyntax;
 
             // Only locals are followed further; parameters and fields end the search with null.
-            if (syntaxReference is not VariableDeclaratorSyntax variableDeclarator) return null;
+            if (declaringSyntax is not VariableDeclaratorSyntax variableDeclarator) return null;
 
             var variableTaskSymbol = GetTaskSymbol(variableDeclarator.Initializer?.Value!, semanticModel,
                 cancellationToken);
@@ -89,7 +89,7 @@ namespace Norrador.Core.Analyzers.Modules.Tasks.Parsers
         /// Only the first declaring reference is used, so for partial declarations later parts are
         /// ignored.
         /// </summary>
-        private static SyntaxNode? GetSyntaxReference(ISymbol symbol, CancellationToken cancellationToken) =>
+        private static SyntaxNode? GetDeclaringSyntax(ISymbol symbol, CancellationToken cancellationToken) =>
             symbol?.DeclaringSyntaxReferences.FirstOrDefault()?.GetSyntax(cancellationToken);
 
         private static SyntaxNode? GetDisposableDeclaration(SyntaxNode declaration)

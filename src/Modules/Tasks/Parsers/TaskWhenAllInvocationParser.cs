@@ -44,9 +44,9 @@ namespace Norrador.Core.Analyzers.Modules.Tasks.Parsers
         {
             if (typeDeclaration is null) return false;
 
-            var @namespace = typeDeclaration.FindFirstParent<BaseNamespaceDeclarationSyntax>();
+            var namespaceDeclaration = typeDeclaration.FindFirstParent<BaseNamespaceDeclarationSyntax>();
             // With no enclosing namespace the name starts with a bare dot and cannot match.
-            var typeName = @namespace?.Name + "." + typeDeclaration.Identifier.ValueText;
+            var typeName = namespaceDeclaration?.Name + "." + typeDeclaration.Identifier.ValueText;
 
             return typeName.Equals("Norrador.Core.Extensions.EnumerableExtensions.EnumerableExtensions",
                 StringComparison.Ordinal);

@@ -22,14 +22,14 @@ namespace Norrador.Core.Analyzers.Modules.TestCaseCollector.Parsers
         {
             // Classes that already carry the attribute or already take an ITestCaseCollector are
             // skipped, so the warning never repeats on code that already has a collector.
-            if (node is not ClassDeclarationSyntax c || c.HasAttributeName("GenerateTestCaseCollector") ||
-                HasInjectedTestCaseCollector(c))
+            if (node is not ClassDeclarationSyntax classDeclaration || classDeclaration.HasAttributeName("GenerateTestCaseCollector") ||
+                HasInjectedTestCaseCollector(classDeclaration))
                 return false;
 
-            if (!HasValidModifiers(c) || c.IsController(semanticModel, cancellationToken))
+            if (!HasValidModifiers(classDeclaration) || classDeclaration.IsController(semanticModel, cancellationToken))
                 return false;
 
-            var symbol = semanticModel.GetDeclaredSymbol(c, cancellationToken);
+            var symbol = semanticModel.GetDeclaredSymbol(classDeclaration, cancellationToken);
             if (symbol is null) return false;
 
             // Base types are compared by name prefix, so any type whose name starts with
@@ -41,7 +41,7 @@ namespace Norrador.Core.Analyzers.Modules.TestCaseCollector.Parsers
 
             // Only an async method declared inside the class makes it a candidate; DescendantNodes
             // also reaches methods of nested classes.
-            return c.DescendantNodes().OfType<MethodDeclarationSyntax>()
+            return classDeclaration.DescendantNodes().OfType<MethodDeclarationSyntax>()
                 .Any(method => method.IsAsync(semanticModel, cancellationToken));
         }
 

@@ -47,10 +47,10 @@ namespace Norrador.Core.Analyzers.Modules.Types.Analyzers
 
         private static DiagnosticDescriptor CreateDiagnosticDescriptor(string diagnosticId)
         {
-            var diagnosticName = DiagnosticsAndInterfaceNames[diagnosticId];
+            var interfaceName = DiagnosticsAndInterfaceNames[diagnosticId];
             return DiagnosticDescriptorFactory.Create(
                 diagnosticId,
-                Title + " " + diagnosticName,
+                Title + " " + interfaceName,
                 Category,
                 DiagnosticSeverity.Warning);
         }

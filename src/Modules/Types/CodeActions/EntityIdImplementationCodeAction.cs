@@ -55,14 +55,14 @@ namespace Norrador.Core.Analyzers.Modules.Types.CodeActions
                 ?? SyntaxFactory.BaseList();
             // The interface is appended after any existing base types, keeping a base class first
             // as C# requires.
-            var newClass = _typeDeclaration.WithBaseList(baseList
+            var newTypeDeclaration = _typeDeclaration.WithBaseList(baseList
                 .AddTypes(SyntaxFactory
                     .SimpleBaseType(SyntaxFactory
-                        .IdentifierName(_interfaceName)))) as TypeDeclarationSyntax;
+                        .IdentifierName(_interfaceName))));
 
             // The replacement happens on the root fetched from the document, so the stored
             // declaration must belong to that same tree or ReplaceNode finds nothing.
-            var newRoot = root.ReplaceNode(_typeDeclaration, newClass);
+            var newRoot = root.ReplaceNode(_typeDeclaration, newTypeDeclaration);
             // The using is added after the node swap; the interface is added by its simple name
             // and relies on this import to resolve.
             newRoot = newRoot.AddUsingDirectives("Norrador.Core.DataModels.BaseModels");

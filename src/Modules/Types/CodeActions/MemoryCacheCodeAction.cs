@@ -170,8 +170,8 @@ namespace Norrador.Core.Analyzers.Modules.Types.CodeActions
         {
             // Only these three calls are rewritten; other cache calls such as TryGetValue or
             // Remove are left as they are.
-            var changableMethods = new[] { "Set", "GetOrCreate", GetOrCreateAsyncMethodName };
-            return changableMethods.Contains(invocation.GetCalledMethod());
+            var changingMethods = new[] { "Set", "GetOrCreate", GetOrCreateAsyncMethodName };
+            return changingMethods.Contains(invocation.GetCalledMethod());
         }
     }
 }

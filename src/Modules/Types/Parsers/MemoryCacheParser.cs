@@ -37,10 +37,10 @@ namespace Norrador.Core.Analyzers.Modules.Types.Parsers
         /// </summary>
         private static bool IsInNorradorMemoryCache(SyntaxNode node)
         {
-            var constructorDeclaration = node.FindFirstParent<ClassDeclarationSyntax>(int.MaxValue);
+            var classDeclaration = node.FindFirstParent<ClassDeclarationSyntax>(int.MaxValue);
 
-            return constructorDeclaration != null &&
-                   constructorDeclaration.GetNodeName().Equals(NorradorMemoryCacheClassName, StringComparison.Ordinal);
+            return classDeclaration != null &&
+                   classDeclaration.GetNodeName().Equals(NorradorMemoryCacheClassName, StringComparison.Ordinal);
         }
     }
 }

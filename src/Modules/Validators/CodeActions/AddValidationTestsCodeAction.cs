@@ -96,9 +96,7 @@ public class AddValidationTestsCodeAction : CodeAction
 
     private static SyntaxList<AttributeListSyntax> CreateFactAttribute()
     {
-        var fullName = string.Empty;
-
-        return SyntaxFactoryHelper.CreateAttribute("Fact", "DisplayName", fullName);
+        return SyntaxFactoryHelper.CreateAttribute("Fact", "DisplayName", string.Empty);
     }
 
     private async Task<MethodDeclarationSyntax?> CreateDefaultValuesInitCheckMethod(ISymbol model, IEnumerable<ISymbol> members,

@@ -71,18 +71,17 @@ namespace Norrador.Core.Analyzers.Modules.Xunit.CodeActions
                                               ?.Identifier.ValueText;
             if (string.IsNullOrEmpty(methodName))
                 return originalAttribute;
-            var attribute = SyntaxFactory.AttributeArgument(
-                                             SyntaxFactory.LiteralExpression(
-                                                              SyntaxKind.StringLiteralExpression,
-                                                              SyntaxFactory.Literal(GetAttributeDescription(methodName))))
-                                         .WithNameEquals(SyntaxFactory.NameEquals(SyntaxFactory.IdentifierName(ArgumentName)));
+            var displayNameArgument = SyntaxFactory.AttributeArgument(
+                                                       SyntaxFactory.LiteralExpression(
+                                                                        SyntaxKind.StringLiteralExpression,
+                                                                        SyntaxFactory.Literal(GetAttributeDescription(methodName))))
+                                                   .WithNameEquals(SyntaxFactory.NameEquals(SyntaxFactory.IdentifierName(ArgumentName)));
             // Only the empty DisplayName argument is replaced, so other arguments such as Skip
             // stay as they are.
-            var changedAttribute = originalAttribute.ReplaceNode(
-                                                        originalAttribute.ArgumentList!.Arguments
-                                                                         .First(x => x.NameEquals?.Name.ToString() == ArgumentName),
-                                                        attribute);
-            return changedAttribute;
+            return originalAttribute.ReplaceNode(
+                                        originalAttribute.ArgumentList!.Arguments
+                                                         .First(x => x.NameEquals?.Name.ToString() == ArgumentName),
+                                        displayNameArgument);
         }
 
         /// <summary>
